@@ -207,7 +207,7 @@ public class UnitMonster : BaseUnit
 			this.SetState(StateID.Escape);
 		}
 		else if (distance < SingletonMono<GameManager>.Instance.DiscusDistance + this.targetUnit.Discus.DiscusSize.x &&
-		         this.Discus.State == DiscusState.Default)
+		         this.Discus.State == DiscusState.None)
 		{
 			this.SetState(StateID.Attack);
 		}
@@ -260,7 +260,7 @@ public class UnitMonster : BaseUnit
 			return;
 		}
 
-		if (this.Discus.State == DiscusState.Default) 
+		if (this.Discus.State == DiscusState.None) 
 			this.Discus.ThrowDiscus(Random.Range(2.2f, SingletonMono<GameManager>.Instance.DiscusDistance));
 
 		if (this.Discus.State == DiscusState.Throwing)
@@ -283,7 +283,7 @@ public class UnitMonster : BaseUnit
 		}
 
 		// Back to Move once the discus is home or returning.
-		if (this.Discus.State == DiscusState.Default || this.Discus.State == DiscusState.Pulling)
+		if (this.Discus.State == DiscusState.None || this.Discus.State == DiscusState.Pulling)
 		{
 			this.SetState(StateID.Move);
 			return;

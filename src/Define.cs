@@ -1,0 +1,13 @@
+public enum eTeamType
+{
+	Character,
+	Monster,
+	Food,
+}
+
+public enum eDifficulty
+{
+	Easy,
+	Normal,
+	Hard,
+}
