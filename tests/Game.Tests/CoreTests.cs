@@ -1,0 +1,94 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+/// <summary>A unit whose state hooks record their calls.</summary>
+public class RecordingUnit : BaseUnit
+{
+    public List<string> Log = new List<string>();
+    public override void OnHideEnter() => Log.Add("Hide.Enter");
+    public override void OnHideUpdate() => Log.Add("Hide.Update");
+    public override void OnHideLeave() => Log.Add("Hide.Leave");
+    public override void OnMoveEnter() => Log.Add("Move.Enter");
+    public override void OnMoveLeave() => Log.Add("Move.Leave");
+    public override void OnAnyStateEnter() => Log.Add("Any.Enter");
+}
+
+public class CoreTests
+{
+    static (FSMSystem, RecordingUnit) Machine(params StateID[] ids)
+    {
+        TestGame.Fresh();
+        var unit = new GameObject("unit").AddComponent<RecordingUnit>();
+        var fsm = new FSMSystem();
+        foreach (var id in ids)
+            fsm.AddState(new FSMState(unit, id,
+                id == StateID.Hide ? unit.OnHideEnter : id == StateID.Move ? (Method.FunctionVoid)unit.OnMoveEnter : null,
+                id == StateID.Hide ? (Method.FunctionVoid)unit.OnHideUpdate : null,
+                id == StateID.Hide ? unit.OnHideLeave : id == StateID.Move ? (Method.FunctionVoid)unit.OnMoveLeave : null));
+        return (fsm, unit);
+    }
+
+    [Fact]
+    public void StartRunsEntryHooksAndRequestTakesEffectAfterTheNextUpdate()
+    {
+        var (fsm, unit) = Machine(StateID.Stand, StateID.Hide, StateID.Move);
+        fsm.Start(StateID.Hide);
+        Assert.Equal(new[] { "Any.Enter", "Hide.Enter" }, unit.Log);
+
+        Engine.Run(1);
+        fsm.SetState(StateID.Move);
+        Assert.Equal(StateID.None, fsm.CurrentStateID);
+        unit.Log.Clear();
+        fsm.Update(unit);
+        Assert.Equal(new[] { "Hide.Update", "Hide.Leave", "Any.Enter", "Move.Enter" }, unit.Log);
+        Assert.Equal(StateID.Move, fsm.CurrentStateID);
+        Assert.Equal(Time.time, fsm.FindState(StateID.Hide).LeaveTime);
+        Assert.Equal(Time.time, fsm.CurrentState.EnterTime);
+    }
+
+    [Fact]
+    public void PendingDeadHoldsOffLaterRequestsAndAMissingStateIsLogged()
+    {
+        var (fsm, unit) = Machine(StateID.Hide, StateID.Move, StateID.Dead);
+        fsm.Start(StateID.Hide);
+        fsm.SetState(StateID.Dead);
+        fsm.SetState(StateID.Move);
+        fsm.Update(unit);
+        Assert.Equal(StateID.Dead, fsm.CurrentStateID);
+
+        var (fsm2, unit2) = Machine(StateID.Hide, StateID.Move);
+        fsm2.Start(StateID.Hide);
+        fsm2.SetState(StateID.Attack);
+        string printed = TestGame.Output(() => fsm2.Update(unit2));
+        Assert.Contains("Attack is not found", printed);
+        unit2.Log.Clear();
+        fsm2.Update(unit2);
+        Assert.Equal(new[] { "Hide.Update" }, unit2.Log);
+    }
+
+    [Fact]
+    public void GameDataSavesToPlayerPrefsAndAMissingKeyLeavesTheObject()
+    {
+        TestGame.Fresh();
+        var data = new GameData();
+        data.userData.NickName = "Ace";
+        data.userData.coin = 1234;
+        data.userData.skinList.Add("skin3");
+        data.optionData.isBGM = true;
+        data.SaveData();
+
+        var loaded = new GameData();
+        loaded.LoadData();
+        Assert.Equal("Ace", loaded.userData.NickName);
+        Assert.Equal(1234, loaded.userData.coin);
+        Assert.Equal(new[] { "skin3" }, loaded.userData.skinList);
+        Assert.True(loaded.optionData.isBGM);
+
+        PlayerPrefs.DeleteAll();
+        var kept = new GameData();
+        kept.userData.coin = 7;
+        kept.LoadData();
+        Assert.Equal(7, kept.userData.coin);
+    }
+}
