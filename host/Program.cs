@@ -130,7 +130,9 @@ public static class Program
                         unit.NickName, unit.TeamType + " " + unit.CurrentStateID(), unit.position.x, unit.position.y, unit.CurScore, unit.Kill,
                         unit.Discus.State, unit.Discus.DiscusSize.x));
             }
-            sb.AppendLine("food: " + stageManager.FoodList.Count + "  units: " + stageManager.UnitList.Count);
+            var eater = stageManager.Character.gameObject.activeSelf ? stageManager.Character.position : Vector3.zero;
+            var nearest = stageManager.FoodList.OrderBy(f => Vector3.Distance(f.transform.position, eater)).FirstOrDefault();
+            sb.AppendLine("food: " + stageManager.FoodList.Count + (nearest == null ? "" : "  nearest at " + nearest.transform.position) + "  units: " + stageManager.UnitList.Count);
         }
         Console.Write(sb.ToString());
     }
