@@ -121,26 +121,20 @@ namespace UnityEngine
         /// <summary>Blends linearly between the keys around time.</summary>
         public Color Evaluate(float time)
         {
-            Color c = colorKeys[colorKeys.Length - 1].color;
-            for (int i = 0; i < colorKeys.Length; i++)
-            {
-                if (time > colorKeys[i].time) continue;
-                if (i == 0) { c = colorKeys[0].color; break; }
-                var a = colorKeys[i - 1]; var b = colorKeys[i];
-                c = Color.Lerp(a.color, b.color, (time - a.time) / Mathf.Max(b.time - a.time, 1e-6f));
-                break;
-            }
-            float alpha = alphaKeys[alphaKeys.Length - 1].alpha;
-            for (int i = 0; i < alphaKeys.Length; i++)
-            {
-                if (time > alphaKeys[i].time) continue;
-                if (i == 0) { alpha = alphaKeys[0].alpha; break; }
-                var a = alphaKeys[i - 1]; var b = alphaKeys[i];
-                alpha = Mathf.Lerp(a.alpha, b.alpha, (time - a.time) / Mathf.Max(b.time - a.time, 1e-6f));
-                break;
-            }
-            c.a = alpha;
+            Color c = Blend(colorKeys, k => k.time, k => k.color, Color.Lerp, time);
+            c.a = Blend(alphaKeys, k => k.time, k => k.alpha, Mathf.Lerp, time);
             return c;
+        }
+
+        private static T Blend<K, T>(K[] keys, Func<K, float> at, Func<K, T> value, Func<T, T, float, T> lerp, float time)
+        {
+            for (int i = 0; i < keys.Length; i++)
+            {
+                if (time > at(keys[i])) continue;
+                if (i == 0) return value(keys[0]);
+                return lerp(value(keys[i - 1]), value(keys[i]), (time - at(keys[i - 1])) / Mathf.Max(at(keys[i]) - at(keys[i - 1]), 1e-6f));
+            }
+            return value(keys[keys.Length - 1]);
         }
     }
 
