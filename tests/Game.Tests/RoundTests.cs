@@ -104,8 +104,10 @@ public class RoundTests
         Arena.StartAlone();
         var monster = Arena.AddMonster(new Vector2(0, 2.5f), 400);
         TestGame.Run("throw");
-        Engine.Run(0.5f);
+        for (int i = 0; i < 15 && Character.Kill == 0; i++) Engine.Frame();
         Assert.Equal(1, Character.Kill);
+        Assert.Equal(DiscusState.Pulling, Character.Discus.State);
+        Engine.Run(0.5f);
         Assert.Equal(100, Character.CurScore);
         Assert.False(monster.gameObject.activeSelf);
         Assert.Equal(4, Arena.Stage.FoodList.Count);
