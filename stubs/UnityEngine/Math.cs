@@ -139,7 +139,8 @@ namespace UnityEngine
                     ey = (float)Math.Atan2(2 * (w * y + x * z), 1 - 2 * (x * x + y * y)) * Mathf.Rad2Deg;
                     ez = (float)Math.Atan2(2 * (w * z + x * y), 1 - 2 * (x * x + z * z)) * Mathf.Rad2Deg;
                 }
-                return new Vector3(Mathf.Repeat(ex, 360), Mathf.Repeat(ey, 360), Mathf.Repeat(ez, 360));
+                float Wrap(float d) { d = Mathf.Repeat(d, 360); return d >= 360 ? 0 : d; }
+                return new Vector3(Wrap(ex), Wrap(ey), Wrap(ez));
             }
             set { this = Euler(value); }
         }
