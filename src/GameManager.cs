@@ -161,8 +161,9 @@ public class GameManager : SingletonMono<GameManager>
 
     public void OnCallbackRewardedDoubleCoin()
     {
-        // For example, 5 kills and score 30 give (50 + 30) × 2 = 160 coins. Nothing is saved here.
+        // For example, 5 kills and score 30 give (50 + 30) × 2 = 160 coins.
         UserData.coin += (UserData.lastKill * 10 + UserData.lastScore) * 2;
+        GameData.SaveData();
         OnLobby();
     }
 }

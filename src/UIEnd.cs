@@ -31,6 +31,7 @@ public class UIEnd : MonoBehaviour
     {
         // The tally is only added on close, and it must match the total shown in OnEnter.
         GameManager.UserData.coin += (GameManager.UserData.lastKill * 10) + GameManager.UserData.lastScore;
+        GameManager.GameData.SaveData();
         SingletonMono<GameManager>.Instance.OnLobby();
     }
 }

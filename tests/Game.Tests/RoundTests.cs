@@ -179,6 +179,7 @@ public class RoundTests
         TestGame.Run("close");
         Engine.Run(0.6f);
         Assert.Equal(280, GameManager.UserData.coin);
+        Assert.Contains("\"coin\":280", PlayerPrefs.GetString(GameData.KEY_USER));
         Assert.Equal("280", UIManager.Instance.Lobby.TextGold.text);
         Assert.True(UIManager.Instance.Lobby.gameObject.activeSelf);
     }

@@ -77,6 +77,7 @@ public class ServiceTests
         TestGame.Run("double");
         Engine.Frame();
         Assert.Equal(5 + (2 * 10 + 120) * 2, GameManager.UserData.coin);
+        Assert.Contains("\"coin\":285", PlayerPrefs.GetString(GameData.KEY_USER));
         Assert.True(Lobby.gameObject.activeSelf);
     }
 
