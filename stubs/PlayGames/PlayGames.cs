@@ -86,7 +86,6 @@ namespace GooglePlayGames.BasicApi.SavedGame
     {
         string Filename { get; }
         string Description { get; }
-        TimeSpan TotalTimePlayed { get; }
     }
 
     public struct SavedGameMetadataUpdate

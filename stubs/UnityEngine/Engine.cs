@@ -15,7 +15,6 @@ namespace UnityEngine
         public static float unscaledTime { get; internal set; }
         public static int frameCount { get; internal set; }
         public static float timeScale { get; set; } = 1f;
-        public static float realtimeSinceStartup => unscaledTime;
     }
 
     public static class Engine
@@ -193,9 +192,6 @@ namespace UnityEngine
             foreach (var e in invokes) if (e.owner == (object)owner && (method == null || e.method == method)) e.cancelled = true;
         }
 
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-            => invokes.Any(e => !e.cancelled && e.owner == (object)owner && e.method == method);
-
         private static void RunInvokes()
         {
             foreach (var e in invokes.ToArray())
@@ -274,7 +270,7 @@ namespace UnityEngine
             if (src.transform is RectTransform srt)
             {
                 go.components.Remove(go.transform);
-                var rt = new RectTransform { anchoredPosition = srt.anchoredPosition, sizeDelta = srt.sizeDelta };
+                var rt = new RectTransform { anchoredPosition = srt.anchoredPosition };
                 rt.gameObject = go;
                 go.components.Insert(0, rt);
                 go.transform = rt;

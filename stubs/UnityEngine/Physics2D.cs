@@ -14,7 +14,6 @@ namespace UnityEngine
         }
         public int value;
         public static int NameToLayer(string layerName) => System.Array.IndexOf(layerNames, layerName);
-        public static string LayerToName(int layer) => layerNames[layer] ?? "";
         public static int GetMask(params string[] names)
         {
             int mask = 0;

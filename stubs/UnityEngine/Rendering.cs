@@ -32,8 +32,6 @@ namespace UnityEngine
             foreach (var p in source.colors) colors[p.Key] = p.Value;
         }
         public void SetColor(string propertyName, Color color) => colors[propertyName] = color;
-        public Color GetColor(string propertyName) => colors.TryGetValue(propertyName, out var c) ? c : Color.clear;
-        public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
     }
 
     public class Sprite : Object

@@ -15,7 +15,6 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction
     {
         public float progress { get; internal set; }
-        public bool isDone { get; internal set; }
         public bool allowSceneActivation { get; set; } = true;
     }
 }
@@ -86,7 +85,6 @@ namespace UnityEngine.SceneManagement
             pending = (null, default(Scene));
             Activate(scene);
             op.progress = 1f;
-            op.isDone = true;
         }
 
         private static void Activate(Scene scene)
