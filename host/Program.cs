@@ -126,9 +126,9 @@ public static class Program
             if (gm.GameState != GameState.Lobby || stageManager.Character.gameObject.activeSelf)
             {
                 foreach (var unit in stageManager.UnitList)
-                    sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "  {0,-14} {1,-20} at ({2,6:F1},{3,6:F1}) score {4,4} kills {5} disc {6} size {7:F2}",
+                    sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "  {0,-14} {1,-20} at ({2,6:F1},{3,6:F1}) score {4,4} kills {5} disc {6} {7} size {8:F2}",
                         unit.NickName, unit.TeamType + " " + unit.CurrentStateID(), unit.position.x, unit.position.y, unit.CurScore, unit.Kill,
-                        unit.Discus.State, unit.Discus.DiscusSize.x));
+                        unit.Discus.State, unit.Discus.SpriteRenderer.sprite?.name, unit.Discus.DiscusSize.x));
             }
             var eater = stageManager.Character.gameObject.activeSelf ? stageManager.Character.position : Vector3.zero;
             var nearest = stageManager.FoodList.OrderBy(f => Vector3.Distance(f.transform.position, eater)).FirstOrDefault();

@@ -77,13 +77,13 @@ public static class Scenes
         var gm = Go("GameManager").AddComponent<GameManager>();
         gm.FoodScore = 10;
         gm.DiscusSpeed = 3; gm.DiscusDistance = 4;
-        gm.MinimumDiscusSize = 0.6f; gm.MaximumDiscusSize = 2.4f;
+        gm.MinimumDiscusSize = 1f; gm.MaximumDiscusSize = 2f;
         gm.MinimumCameraFOV = 40; gm.MaximumCameraFOV = 80;
         gm.MaximumScoreVariation = 600;
-        gm.AngleDiffEasy = 30; gm.AngleDiffNormal = 15; gm.AngleDiffHard = 5;
-        gm.AttackDelayMinEasy = 0.6f; gm.AttackDelayMaxEasy = 1.2f;
-        gm.AttackDelayMinNormal = 0.4f; gm.AttackDelayMaxNormal = 0.8f;
-        gm.AttackDelayMinHard = 0.2f; gm.AttackDelayMaxHard = 0.5f;
+        gm.AngleDiffEasy = 40; gm.AngleDiffNormal = 25; gm.AngleDiffHard = 10;
+        gm.AttackDelayMinEasy = 1f; gm.AttackDelayMaxEasy = 2f;
+        gm.AttackDelayMinNormal = 0.7f; gm.AttackDelayMaxNormal = 1.4f;
+        gm.AttackDelayMinHard = 0.4f; gm.AttackDelayMaxHard = 0.9f;
         gm.VideoAdsEndScore = 300;
 
         var colors = Go("ColorData").AddComponent<ColorData>();

@@ -130,11 +130,11 @@ public class RoundTests
         Engine.Run(2);
         Assert.Equal(60, monster.CurScore);
 
-        Character.position = monster.position + new Vector3(1.2f, 0, 0);
+        Character.position = monster.position + new Vector3(1.6f, 0, 0);
         monster.TargetTransform = null;
         Engine.Run(0.2f);
         Assert.Equal(StateID.Escape, monster.CurrentStateID());
-        Assert.True(monster.position.x < Character.position.x - 1.2f);
+        Assert.True(monster.position.x < Character.position.x - 1.6f);
     }
 
     [Fact]
