@@ -265,16 +265,12 @@ namespace UnityEngine
 
         private static GameObject CloneTree(GameObject src, Dictionary<object, object> map)
         {
-            var go = new GameObject(src.name) { layer = src.layer, tag = src.tag };
+            var srt = src.transform as RectTransform;
+            var go = srt == null ? new GameObject(src.name) : new GameObject(src.name, typeof(RectTransform));
+            go.layer = src.layer;
+            go.tag = src.tag;
             go.active = src.active;
-            if (src.transform is RectTransform srt)
-            {
-                go.components.Remove(go.transform);
-                var rt = new RectTransform { anchoredPosition = srt.anchoredPosition };
-                rt.gameObject = go;
-                go.components.Insert(0, rt);
-                go.transform = rt;
-            }
+            if (srt != null) ((RectTransform)go.transform).anchoredPosition = srt.anchoredPosition;
             go.transform.localPosition = src.transform.localPosition;
             go.transform.localRotation = src.transform.localRotation;
             go.transform.localScale = src.transform.localScale;

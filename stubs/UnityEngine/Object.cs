@@ -48,7 +48,7 @@ namespace UnityEngine
         internal bool dontDestroyOnLoad;
         public int layer { get; set; }
         public string tag { get; set; } = "Untagged";
-        public Transform transform { get; internal set; }
+        public Transform transform { get; private set; }
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name, params Type[] types)

@@ -90,8 +90,8 @@ namespace UnityEngine
         {
             get
             {
-                foreach (var c in Object.FindObjectsOfType(typeof(Camera)))
-                    if (((Camera)c).enabled && ((Camera)c).CompareTag("MainCamera")) return (Camera)c;
+                foreach (Camera c in Engine.FindComponents(typeof(Camera)))
+                    if (c.enabled && c.CompareTag("MainCamera")) return c;
                 return null;
             }
         }
