@@ -5,7 +5,7 @@ public abstract class UILobbyPage : MonoBehaviour
 {
     public virtual void OnEnter() { }
 
-    public virtual void SetPosition(Vector2 positino) {}
+    public virtual void SetPosition(Vector2 positino) { transform.localPosition = positino; }
 
     /// <summary>
     /// Pages rest at the local origin; hidden pages sit 1280 units below it.

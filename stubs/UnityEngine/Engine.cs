@@ -29,7 +29,7 @@ namespace UnityEngine
 
         private class InvokeEntry { public MonoBehaviour owner; public string method; public float time; public float rate; public bool cancelled; }
 
-        /// <summary>Runs one frame: scene activation, Start, Update, coroutines and invokes, LateUpdate, tweens, triggers.</summary>
+        /// <summary>Runs one frame: scene activation, Start, triggers, Update, coroutines and invokes, LateUpdate, tweens.</summary>
         public static void Frame()
         {
             Time.frameCount++;
@@ -39,13 +39,13 @@ namespace UnityEngine
 
             SceneManagement.SceneManager.ActivatePending();
             foreach (var mb in Behaviours()) if (!mb.started) { mb.started = true; Send(mb, "Start"); }
+            Physics2D.Step();
             foreach (var mb in Behaviours()) if (mb.started && mb.isActiveAndEnabled) Send(mb, "Update");
             RunLater();
             RunCoroutines();
             RunInvokes();
             foreach (var mb in Behaviours()) if (mb.started && mb.isActiveAndEnabled) Send(mb, "LateUpdate");
             DG.Tweening.DOTween.Step(Time.deltaTime);
-            Physics2D.Step();
             foreach (var o in pendingDestroy.ToArray()) DestroyNow(o);
             pendingDestroy.Clear();
             Input.EndFrame();

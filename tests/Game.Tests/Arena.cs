@@ -7,7 +7,7 @@ public static class Arena
     public static StageManager Stage => StageManager.Instance;
     public static UnitCharacter Character => StageManager.Instance.Character;
 
-    /// <summary>A round started with `start`, its Hide over, nothing else in the arena; the character at the origin.</summary>
+    /// <summary>A round started with `start`, its Hide over, nothing else in the arena (the pool keeps no opponent); the character at the origin.</summary>
     public static void StartAlone(int seed = 1)
     {
         TestGame.StartGame(seed);
@@ -24,7 +24,7 @@ public static class Arena
         foreach (var m in Stage.UnitList.OfType<UnitMonster>().ToArray())
         {
             m.Discus.ResetDiscus();
-            SpawnManager.Instance.MonsterPool.Despawn(m.gameObject);
+            Object.Destroy(m.gameObject);
             Stage.UnitList.Remove(m);
         }
     }

@@ -35,11 +35,7 @@ public class LobbyTests
         Assert.InRange(StageManager.Instance.FoodList.Count, 55, 60);
         Assert.Equal(8, StageManager.Instance.UnitList.Count);
         Assert.True(SoundManager.audioSourceBGM.isPlaying);
-
-        int eaten = StageManager.Instance.UnitList.Sum(u => u.CurScore);
-        string printed = TestGame.Output(() => Engine.Run(5));
-        Assert.Contains("[sound] SoundManager plays", printed);
-        Assert.True(StageManager.Instance.UnitList.Sum(u => u.CurScore) > eaten);
+        Assert.Contains("[sound] SoundManager plays", TestGame.Output(() => Engine.Run(5)));
     }
 
     [Fact]

@@ -87,8 +87,17 @@ public class RoundTests
         Character.CurScore = 300;
         float size = Character.Discus.DiscusSize.x;
         var food = Arena.AddFood(new Vector2(2.2f, 1));
+        // An opponent, held still, spawns where food already lies 1.2 from it, and pulls it in as well.
+        var near = Arena.AddFood(Vector2.zero);
+        Arena.Stage.MoveSpeed = 0;
+        Random.InitState(3);
+        Vector2 spawn = Arena.Stage.GetRandomPosition();
+        near.transform.position = spawn + new Vector2(1.2f, 0);
+        Random.InitState(3);
+        var monster = Arena.AddMonster(spawn, 0, hidden: true);
         Engine.Run(1);
         Assert.Equal(310, Character.CurScore);
+        Assert.Equal(10, monster.CurScore);
         Assert.True(Character.Discus.DiscusSize.x > size);
         Assert.False(food.gameObject.activeSelf);
         Assert.True(Camera.main.fieldOfView > 40);
