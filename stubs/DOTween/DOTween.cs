@@ -1,4 +1,4 @@
-// Stand-in for the DOTween plug-in: tweens of int, float, Color and local position over frames,
+// Stand-in for the DOTween plug-in: tweens of int, Color and local position over frames,
 // with eases, ids, kill, update and complete callbacks. The engine stand-in steps them each frame.
 using System;
 using System.Collections.Generic;
@@ -16,7 +16,7 @@ namespace DG.Tweening
 
     public delegate void TweenCallback();
 
-    public enum Ease { Unset, Linear, InSine, OutSine, InOutSine, InQuad, OutQuad, InOutQuad, InCubic, OutCubic, InOutCubic }
+    public enum Ease { OutQuad, InCubic, OutCubic }
 
     public class Tween
     {
@@ -64,8 +64,6 @@ namespace DG.Tweening
 
         public static Tweener To(DOGetter<int> getter, DOSetter<int> setter, int endValue, float duration)
             => Create(getter, setter, endValue, duration, (a, b, k) => (int)Math.Round(a + (b - a) * (double)k));
-        public static Tweener To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration)
-            => Create(getter, setter, endValue, duration, (a, b, k) => a + (b - a) * k);
         public static Tweener To(DOGetter<Color> getter, DOSetter<Color> setter, Color endValue, float duration)
             => Create(getter, setter, endValue, duration, (a, b, k) => new Color(a.r + (b.r - a.r) * k, a.g + (b.g - a.g) * k, a.b + (b.b - a.b) * k, a.a + (b.a - a.a) * k));
         public static Tweener To(DOGetter<Vector3> getter, DOSetter<Vector3> setter, Vector3 endValue, float duration)
@@ -92,15 +90,8 @@ namespace DG.Tweening
         {
             switch (ease)
             {
-                case Ease.Linear: return k;
-                case Ease.InSine: return 1 - (float)Math.Cos(k * Math.PI / 2);
-                case Ease.OutSine: return (float)Math.Sin(k * Math.PI / 2);
-                case Ease.InOutSine: return -((float)Math.Cos(Math.PI * k) - 1) / 2;
-                case Ease.InQuad: return k * k;
-                case Ease.InOutQuad: return k < 0.5f ? 2 * k * k : 1 - (-2 * k + 2) * (-2 * k + 2) / 2;
                 case Ease.InCubic: return k * k * k;
                 case Ease.OutCubic: return 1 - (1 - k) * (1 - k) * (1 - k);
-                case Ease.InOutCubic: return k < 0.5f ? 4 * k * k * k : 1 - (float)Math.Pow(-2 * k + 2, 3) / 2;
                 default: return 1 - (1 - k) * (1 - k);
             }
         }

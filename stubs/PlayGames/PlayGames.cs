@@ -62,7 +62,7 @@ namespace UnityEngine
 
 namespace GooglePlayGames.BasicApi
 {
-    public enum DataSource { ReadCacheOrNetwork, ReadNetworkOnly }
+    public enum DataSource { ReadCacheOrNetwork }
 
     public struct PlayGamesClientConfiguration
     {
@@ -79,8 +79,8 @@ namespace GooglePlayGames.BasicApi
 
 namespace GooglePlayGames.BasicApi.SavedGame
 {
-    public enum SavedGameRequestStatus { Success = 1, TimeoutError = -1, InternalError = -2, AuthenticationError = -3, BadInputError = -4 }
-    public enum ConflictResolutionStrategy { UseLongestPlaytime, UseOriginal, UseUnmerged }
+    public enum SavedGameRequestStatus { Success, AuthenticationError }
+    public enum ConflictResolutionStrategy { UseLongestPlaytime }
 
     public interface ISavedGameMetadata
     {
@@ -91,15 +91,13 @@ namespace GooglePlayGames.BasicApi.SavedGame
     public struct SavedGameMetadataUpdate
     {
         public string UpdatedDescription { get; private set; }
-        public TimeSpan? UpdatedPlayedTime { get; private set; }
 
         public class Builder
         {
             private string description;
-            private TimeSpan? playedTime;
             public Builder WithUpdatedDescription(string value) { description = value; return this; }
-            public Builder WithUpdatedPlayedTime(TimeSpan value) { playedTime = value; return this; }
-            public SavedGameMetadataUpdate Build() => new SavedGameMetadataUpdate { UpdatedDescription = description, UpdatedPlayedTime = playedTime };
+            public Builder WithUpdatedPlayedTime(TimeSpan value) => this;
+            public SavedGameMetadataUpdate Build() => new SavedGameMetadataUpdate { UpdatedDescription = description };
         }
     }
 
@@ -119,7 +117,6 @@ namespace GooglePlayGames
         {
             public string Filename { get; set; }
             public string Description { get; set; }
-            public TimeSpan TotalTimePlayed { get; set; }
             public byte[] Data = new byte[0];
         }
 
@@ -224,7 +221,6 @@ namespace GooglePlayGames
                 var game = games[metadata.Filename];
                 game.Data = updatedBinaryData.ToArray();
                 if (updateForMetadata.UpdatedDescription != null) game.Description = updateForMetadata.UpdatedDescription;
-                if (updateForMetadata.UpdatedPlayedTime.HasValue) game.TotalTimePlayed = updateForMetadata.UpdatedPlayedTime.Value;
                 Console.WriteLine("[play games] saved game '" + game.Filename + "' written, " + game.Data.Length + " bytes");
                 callback(SavedGameRequestStatus.Success, game);
             });

@@ -15,14 +15,11 @@ namespace TapjoyUnity.Internal.UnityCompat
 {
     public class SceneCompat
     {
-        public readonly object scene;
-        public readonly bool isValid;
         public readonly int buildIndex;
         public readonly string name;
-        public readonly string path;
         public SceneCompat(object scene, bool isValid, int buildIndex, string name, string path)
         {
-            this.scene = scene; this.isValid = isValid; this.buildIndex = buildIndex; this.name = name; this.path = path;
+            this.buildIndex = buildIndex; this.name = name;
         }
         public override string ToString() => name + " #" + buildIndex;
     }
@@ -34,12 +31,7 @@ namespace TapjoyUnity.Internal
 
     public static class ApiBindingAndroid
     {
-        public static bool installed;
-        public static void Install()
-        {
-            installed = true;
-            Console.WriteLine("[tapjoy] Android binding installed");
-        }
+        public static void Install() => Console.WriteLine("[tapjoy] Android binding installed");
     }
 
     public static class UnityDependency

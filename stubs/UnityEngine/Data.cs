@@ -59,7 +59,7 @@ namespace UnityEngine
         public static T FromJson<T>(string json)
         {
             try { return JsonSerializer.Deserialize<T>(json, options); }
-            catch (JsonException e) { throw new ArgumentException("JSON parse error: " + e.Message); }
+            catch (JsonException e) { throw new ArgumentException("The text is not JSON of a " + typeof(T).Name + ": " + e.Message); }
         }
     }
 
@@ -90,7 +90,7 @@ namespace UnityEngine
         }
     }
 
-    public enum RuntimePlatform { OSXPlayer = 1, WindowsPlayer = 2, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
+    public enum RuntimePlatform { OSXPlayer, IPhonePlayer, LinuxPlayer }
 
     public static class Application
     {
@@ -100,12 +100,11 @@ namespace UnityEngine
 
     public static class Screen
     {
-        public static int width { get; private set; } = 720;
         public static int height { get; private set; } = 1280;
-        public static void SetResolution(int w, int h, bool fullscreen) { width = w; height = h; }
+        public static void SetResolution(int w, int h, bool fullscreen) { height = h; }
     }
 
-    public enum KeyCode { None = 0, Escape = 27 }
+    public enum KeyCode { Escape }
 
     /// <summary>A key pressed by the host (PressKey) reads as down until the end of the next frame.</summary>
     public static class Input

@@ -12,9 +12,7 @@ namespace UnityEngine
     {
         public static float time { get; internal set; }
         public static float deltaTime { get; internal set; }
-        public static float unscaledTime { get; internal set; }
         public static int frameCount { get; internal set; }
-        public static float timeScale { get; set; } = 1f;
     }
 
     public static class Engine
@@ -33,9 +31,8 @@ namespace UnityEngine
         public static void Frame()
         {
             Time.frameCount++;
-            Time.deltaTime = FrameTime * Time.timeScale;
+            Time.deltaTime = FrameTime;
             Time.time += Time.deltaTime;
-            Time.unscaledTime += FrameTime;
 
             SceneManagement.SceneManager.ActivatePending();
             foreach (var mb in Behaviours()) if (!mb.started) { mb.started = true; Send(mb, "Start"); }
@@ -69,7 +66,7 @@ namespace UnityEngine
             DG.Tweening.DOTween.KillAll();
             Physics2D.Clear();
             SceneManagement.SceneManager.Clear();
-            Time.time = 0; Time.frameCount = 0; Time.unscaledTime = 0;
+            Time.time = 0; Time.frameCount = 0;
         }
 
         private static List<MonoBehaviour> Behaviours()
@@ -144,7 +141,7 @@ namespace UnityEngine
         {
             if (!owner.gameObject.activeInHierarchy)
             {
-                Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
+                Debug.LogError(owner.name + " is switched off, so it starts no coroutine");
                 return null;
             }
             var c = new Coroutine { owner = owner, routine = routine, methodName = methodName };
@@ -189,7 +186,7 @@ namespace UnityEngine
 
         internal static void CancelInvokes(MonoBehaviour owner, string method)
         {
-            foreach (var e in invokes) if (e.owner == (object)owner && (method == null || e.method == method)) e.cancelled = true;
+            foreach (var e in invokes) if (e.owner == (object)owner && e.method == method) e.cancelled = true;
         }
 
         private static void RunInvokes()
@@ -198,7 +195,7 @@ namespace UnityEngine
             {
                 if (e.cancelled || e.owner.destroyed) { e.cancelled = true; continue; }
                 if (Time.time + 1e-4f < e.time) continue;
-                if (e.rate > 0) e.time += e.rate; else e.cancelled = true;
+                e.time += e.rate;
                 if (e.owner.gameObject.activeInHierarchy) Send(e.owner, e.method);
             }
             invokes.RemoveAll(e => e.cancelled);

@@ -12,7 +12,6 @@ namespace UnityEngine
             layerNames[0] = "Default"; layerNames[1] = "TransparentFX"; layerNames[2] = "Ignore Raycast";
             layerNames[4] = "Water"; layerNames[5] = "UI";
         }
-        public int value;
         public static int NameToLayer(string layerName) => System.Array.IndexOf(layerNames, layerName);
         public static int GetMask(params string[] names)
         {
@@ -20,15 +19,12 @@ namespace UnityEngine
             foreach (var n in names) { int l = NameToLayer(n); if (l >= 0) mask |= 1 << l; }
             return mask;
         }
-        public static implicit operator int(LayerMask m) => m.value;
     }
 
     public class Collider2D : Behaviour
     {
-        public Vector2 offset;
-        public bool isTrigger = true;
         internal virtual float WorldRadius => 0;
-        internal Vector2 WorldCenter => transform.TransformPoint(offset);
+        internal Vector2 WorldCenter => transform.position;
     }
 
     public class CircleCollider2D : Collider2D
@@ -49,7 +45,6 @@ namespace UnityEngine
     {
         public Collider2D collider { get; internal set; }
         public Transform transform => collider == null ? null : collider.transform;
-        public Vector2 point { get; internal set; }
         public float distance { get; internal set; }
     }
 
@@ -63,7 +58,6 @@ namespace UnityEngine
             ignore[layer1, layer2] = ignoreCollision;
             ignore[layer2, layer1] = ignoreCollision;
         }
-        public static bool GetIgnoreLayerCollision(int layer1, int layer2) => ignore[layer1, layer2];
 
         private static List<Collider2D> Live()
         {
@@ -85,7 +79,7 @@ namespace UnityEngine
                 float along = Mathf.Clamp(Vector2Dot(center - origin, dir), 0, distance);
                 var closest = origin + dir * along;
                 if (Vector2.Distance(closest, center) > radius + c.WorldRadius) continue;
-                hits.Add(new RaycastHit2D { collider = c, point = center, distance = along });
+                hits.Add(new RaycastHit2D { collider = c, distance = along });
             }
             hits.Sort((a, b) => a.distance.CompareTo(b.distance));
             return hits.ToArray();

@@ -41,7 +41,6 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        public bool enabled = true;
         private Material[] shared = new Material[0];
         [NonSerialized] private bool instanced;
         public Material sharedMaterial { get { return shared.Length > 0 ? shared[0] : null; } set { sharedMaterials = new[] { value }; } }
@@ -55,7 +54,7 @@ namespace UnityEngine
                 return shared;
             }
         }
-        public Material material { get { return materials.Length > 0 ? materials[0] : null; } set { sharedMaterial = value; } }
+        public Material material => materials.Length > 0 ? materials[0] : null;
         /// <summary>A sprite is one unit square, scaled by the object's scale.</summary>
         public Bounds bounds => new Bounds(transform.position, Vector3.Scale(new Vector3(1, 1, 0), transform.lossyScale));
     }
@@ -78,7 +77,6 @@ namespace UnityEngine
     public class TextMesh : Component
     {
         public string text { get; set; } = "";
-        public Color color { get; set; } = Color.white;
     }
 
     public class Camera : Behaviour
@@ -175,7 +173,6 @@ namespace UnityEngine
         private float startTime;
         public bool isPlaying => playing && clip != null && (loop || Time.time - startTime < clip.length);
 
-        public void Play() => Play(0);
         public void Play(ulong delay)
         {
             playing = true;
@@ -187,8 +184,8 @@ namespace UnityEngine
             => Console.WriteLine("[sound] " + name + " plays " + oneShot.name + " once" + (mute ? " (muted)" : ""));
     }
 
-    public enum TextureFormat { RGB24 = 3, RGBA32 = 4 }
-    public enum TextureWrapMode { Repeat, Clamp }
+    public enum TextureFormat { RGB24 }
+    public enum TextureWrapMode { Clamp }
 
     public class Texture2D : Object
     {
@@ -200,7 +197,7 @@ namespace UnityEngine
         public void Apply() => throw new NotImplementedException();
     }
 
-    public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, Default = 0, ClampForever = 8 }
+    public enum WrapMode { }
 
     public struct Keyframe
     {
@@ -220,7 +217,7 @@ namespace UnityEngine
 namespace UnityEngine.Rendering
 {
     // Only named by a using directive of the game's StageManager; nothing in it is called.
-    public enum ShadowCastingMode { Off, On }
+    public enum ShadowCastingMode { }
 }
 
 namespace UnityEngine.U2D

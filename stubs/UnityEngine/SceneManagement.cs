@@ -21,7 +21,7 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single, Additive }
+    public enum LoadSceneMode { Single }
 
     public struct Scene
     {
@@ -60,7 +60,7 @@ namespace UnityEngine.SceneManagement
         private static Scene Find(string name)
         {
             int i = buildScenes.FindIndex(s => s.name == name);
-            if (i < 0) throw new ArgumentException("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings");
+            if (i < 0) throw new ArgumentException("The build has no scene named " + name);
             return new Scene { name = name, buildIndex = i };
         }
 

@@ -31,10 +31,8 @@ namespace UnityEngine.UI
 
     public class Slider : MonoBehaviour
     {
-        public float minValue { get; set; } = 0f;
-        public float maxValue { get; set; } = 1f;
         private float current;
-        public float value { get { return current; } set { current = Mathf.Clamp(value, minValue, maxValue); } }
+        public float value { get { return current; } set { current = Mathf.Clamp01(value); } }
     }
 
     public class CanvasScaler : MonoBehaviour

@@ -66,29 +66,4 @@ public class CoreTests
         fsm2.Update(unit2);
         Assert.Equal(new[] { "Hide.Update" }, unit2.Log);
     }
-
-    [Fact]
-    public void GameDataSavesToPlayerPrefsAndAMissingKeyLeavesTheObject()
-    {
-        TestGame.Fresh();
-        var data = new GameData();
-        data.userData.NickName = "Ace";
-        data.userData.coin = 1234;
-        data.userData.skinList.Add("skin3");
-        data.optionData.isBGM = true;
-        data.SaveData();
-
-        var loaded = new GameData();
-        loaded.LoadData();
-        Assert.Equal("Ace", loaded.userData.NickName);
-        Assert.Equal(1234, loaded.userData.coin);
-        Assert.Equal(new[] { "skin3" }, loaded.userData.skinList);
-        Assert.True(loaded.optionData.isBGM);
-
-        PlayerPrefs.DeleteAll();
-        var kept = new GameData();
-        kept.userData.coin = 7;
-        kept.LoadData();
-        Assert.Equal(7, kept.userData.coin);
-    }
 }

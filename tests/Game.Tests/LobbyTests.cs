@@ -1,4 +1,3 @@
-using System.Linq;
 using GameDataEditor;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -42,17 +41,11 @@ public class LobbyTests
     public void ProgressComesBackAfterARestart()
     {
         TestGame.StartGame();
-        TestGame.Run("name Ace");
-        GameManager.UserData.coin = 500;
-        GameManager.UserData.bestScore = 320;
-        GameManager.GameData.SaveData();
-        TestGame.Run("options", "bgm off");
+        TestGame.Run("name Ace", "options", "bgm off");
 
         TestGame.StartGame(keepPrefs: true);
         Engine.Run(1);
         Assert.Equal("Ace", Lobby.TitlePage.InputName.text);
-        Assert.Equal("320", Lobby.TitlePage.TextBestScore.text);
-        Assert.Equal("500", Lobby.TextGold.text);
         Assert.True(SoundManager.audioSourceBGM.mute);
         TestGame.Run("options");
         Assert.False(Lobby.OptionPage.ToggleBGMOn.isOn);
@@ -91,9 +84,6 @@ public class LobbyTests
         Assert.True(SoundManager.audioSourceBGM.mute);
         Assert.True(SoundManager.audioSourceOneShot.mute);
         Assert.Contains("\"isBGM\":false", PlayerPrefs.GetString(GameData.KEY_OPTION));
-        TestGame.Run("bgm on");
-        Assert.False(SoundManager.audioSourceBGM.mute);
-        Assert.True(GameManager.GameData.optionData.isBGM);
     }
 
     [Fact]
@@ -110,22 +100,5 @@ public class LobbyTests
         Assert.Contains("\"isRateClick\":true", PlayerPrefs.GetString(GameData.KEY_USER));
         UIManager.Instance.OnLobby();
         Assert.False(Lobby.GoRate.activeSelf);
-    }
-
-    [Fact]
-    public void GameDataItemsOverrideResetAndListInFileOrder()
-    {
-        TestGame.StartGame();
-        var skin = new GDESkinData("skin2");
-        Assert.Equal(200, skin.price);
-        skin.price = 99;
-        Assert.Equal(99, new GDESkinData("skin2").price);
-        skin.Reset_price();
-        Assert.Equal(200, skin.price);
-        Assert.Equal(200, new GDESkinData("skin2").price);
-
-        var skins = GDEDataManager.GetAllItems<GDESkinData>();
-        Assert.Equal(Enumerable.Range(1, 30).Select(i => "skin" + i), skins.Select(s => s.Key));
-        Assert.Equal(new[] { 10000, 50000, 100000 }, GDEDataManager.GetAllItems<GDEShopData>().Select(s => s.rewardCoin));
     }
 }

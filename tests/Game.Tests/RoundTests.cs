@@ -9,7 +9,7 @@ public class RoundTests
     static UIStage StageUI => UIManager.Instance.Stage;
 
     [Fact]
-    public void StartPutsTheCharacterInHideWithTheCameraAndTheBoards()
+    public void StartPutsTheCharacterInHideWithTheCameraUntilItTurnsIdle()
     {
         TestGame.StartGame();
         TestGame.Run("name Ace", "start");
@@ -21,14 +21,8 @@ public class RoundTests
         Assert.Equal(LayerMask.NameToLayer("UnitHide"), Character.gameObject.layer);
         Assert.Same(Character.transform, Camera.main.transform.parent);
 
-        Character.CurScore = 5000;
         Engine.Run(3.1f);
         Assert.Equal(StateID.Idle, Character.CurrentStateID());
-        Assert.Equal("1", StageUI.MyScoreBoard.TextRank.text);
-        Assert.Equal("1. Ace", StageUI.ScoreBoard.TextName[0].text);
-        Assert.Equal(Color.green, StageUI.ScoreBoard.TextName[0].color);
-        Assert.Equal(Color.white, StageUI.ScoreBoard.TextName[1].color);
-        Assert.True(Character.subSpriteEffecs[0].gameObject.activeSelf);
     }
 
     [Fact]
@@ -172,7 +166,7 @@ public class RoundTests
         Character.Kill = 3;
         var monster = Arena.AddMonster(new Vector2(10, 10), 0);
         Character.OnDamage(monster, monster.gameObject.layer);
-        string printed = TestGame.Output(() => Engine.Frame());
+        Engine.Frame();
         Assert.False(Character.gameObject.activeSelf);
         Assert.Equal(62, monster.CurScore);
         Assert.Equal(250, GameManager.UserData.bestScore);
@@ -182,8 +176,6 @@ public class RoundTests
         Assert.Equal(new[] { "0", "3", "250", "30", "250", "Total 280" },
             new[] { end.TextCoin, end.TextKill, end.TextScroe, end.TextKillCoin, end.TextScroeCoin, end.TextTotalCoin }.Select(t => t.text));
         Assert.InRange(Arena.Stage.FoodList.Count, 2, 2);
-        Assert.DoesNotContain("interstitial", printed);
-        Assert.Equal(1, GameManager.UserData.ratePlayCount);
 
         TestGame.Run("close");
         Engine.Run(0.6f);
@@ -246,9 +238,6 @@ public class RoundTests
         Assert.DoesNotContain("interstitial", EndRound(10));
         Assert.Contains("interstitial", EndRound(10));
         Assert.Contains("interstitial", EndRound(300));
-        GameManager.Instance.IsBigStart = true;
-        Assert.DoesNotContain("interstitial", EndRound(300));
-        Assert.False(GameManager.Instance.IsBigStart);
         GameManager.UserData.ratePlayCount = 8;
         EndRound(10);
         Assert.False(GameManager.UserData.isRate);

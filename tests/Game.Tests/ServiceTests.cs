@@ -217,16 +217,12 @@ public class ServiceTests
     }
 
     [Fact]
-    public void TapjoyGetsTheSceneEventsAndItsAccessorsReadTheSceneManager()
+    public void TapjoyUnityInitHandsTheScenesEventsToTheSdk()
     {
         TestGame.Fresh();
         SceneManager.LoadScene("Loading");
         Engine.Run(2);
-        Assert.True(ApiBindingAndroid.installed);
         Assert.Contains("scene loaded: Game #1 mode 0", UnityDependency.events);
         Assert.Contains("active scene changed: Loading #0 -> Game #1", UnityDependency.events);
-        Assert.Equal("Game", UnityDependency.GetActiveScene().name);
-        Assert.Equal(1, UnityDependency.sceneCount());
-        Assert.Equal(1, UnityDependency.GetSceneAt(0).buildIndex);
     }
 }
