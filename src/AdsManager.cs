@@ -62,6 +62,12 @@ public class AdsManager : SingletonMono<AdsManager>
             if (!Util.HasBit(IgnoreTypeMask,(int)RewardVideoList[RewardVideoIndex]))
                 break;
         }
+        // Every network is masked (each has failed): nothing is shown and the reward is dropped.
+        if (Util.HasBit(IgnoreTypeMask, (int)RewardVideoList[RewardVideoIndex]))
+        {
+            OnRewardVideoComplete = null;
+            return;
+        }
 
         switch (RewardVideoList[RewardVideoIndex])
         {
@@ -92,7 +98,8 @@ public class AdsManager : SingletonMono<AdsManager>
                 OnRewardVideoComplete = null;
                 break;
             case ResultAds.Fail:
-                ShowRewardVideoAds(OnRewardVideoComplete, IgnoreTypeMask);
+                // The failed network is masked for the retry.
+                ShowRewardVideoAds(OnRewardVideoComplete, IgnoreTypeMask | (int)RewardVideoList[RewardVideoIndex]);
                 break;
         }
 

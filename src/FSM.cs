@@ -52,6 +52,7 @@ public class FSMSystem
 	
 	public StateID PrevStateID { get { return _prevStateID; } }
 	public StateID CurrentStateID { get { return _currentStateID; } }
+	public StateID NextStateID { get { return _nextStateID; } }
 	public FSMState CurrentState { get { return _currentState; } }
 	
 	public FSMSystem()
@@ -92,8 +93,10 @@ public class FSMSystem
 		// made inside Update therefore takes effect before the next frame's Update.
 		if (_nextStateID != StateID.None)
 		{
-			PerformForceState(_nextStateID);
+			// Cleared first, so a request made by a Leave or Enter hook stays pending.
+			StateID nextStateID = _nextStateID;
 			_nextStateID = StateID.None;
+			PerformForceState(nextStateID);
 		}
 	}
 	
@@ -230,7 +233,9 @@ public class FSMSystem
 			return;
 		}
 		
-		_prevStateID = _currentStateID;
+		// _currentStateID reads None while a change is pending, so the state being left is read
+		// from _currentState.
+		_prevStateID = _currentState.ID;
 		
 		// Needs _currentState to be set by Start. Order on leaving: animation hook, then Leave,
 		// then LeaveTime is stamped.

@@ -63,6 +63,10 @@ public class GameCenter : SingletonMono<GameCenter>
 
                     GameCenterController.SaveToCloud("GameData");
                 }
+                else
+                {
+                    OnSaveEnd();
+                }
             });
         }
         else
@@ -83,6 +87,10 @@ public class GameCenter : SingletonMono<GameCenter>
                     GameManager.GameData.SaveData();
 
                     GameCenterController.LoadFromCloud("GameData");
+                }
+                else
+                {
+                    OnLoadEnd();
                 }
             });
         }

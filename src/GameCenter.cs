@@ -196,6 +196,11 @@ public class GameCenter_Android : GameCenter_Abstract
 
             SaveGame(game, data, System.DateTime.Now.TimeOfDay);
         }
+        else
+        {
+            // A failed open turns the cloud buttons back on, as a finished save does.
+            SingletonMono<GameCenter>.Instance.OnSaveEnd();
+        }
     }
 
     void SaveGame(ISavedGameMetadata game, byte[] savedData, System.TimeSpan totalPlaytime)
@@ -216,6 +221,11 @@ public class GameCenter_Android : GameCenter_Abstract
         if (status == SavedGameRequestStatus.Success)
         {
             Debug.Log(game.Filename + " " + game.Description);
+            SingletonMono<GameCenter>.Instance.OnSaveEnd();
+        }
+        else
+        {
+            Debug.Log("OnSavedGameWritten : " + status);
             SingletonMono<GameCenter>.Instance.OnSaveEnd();
         }
     }
@@ -246,6 +256,11 @@ public class GameCenter_Android : GameCenter_Abstract
             Debug.Log(game.Filename + " " + game.Description);
             LoadGameData(game);
         }
+        else
+        {
+            Debug.Log("OnSavedGameOpenedToRead : " + status);
+            SingletonMono<GameCenter>.Instance.OnLoadEnd();
+        }
     }
 
 
@@ -263,6 +278,12 @@ public class GameCenter_Android : GameCenter_Abstract
             string loaded_str = System.Text.Encoding.UTF8.GetString(data);
             Debug.Log(loaded_str);
             SingletonMono<GameCenter>.Instance.SetLoadData(loaded_str);
+            SingletonMono<GameCenter>.Instance.OnLoadEnd();
+        }
+        else
+        {
+            // Local data is kept; the cloud buttons come back on.
+            Debug.Log("OnSavedGameDataRead : " + status);
             SingletonMono<GameCenter>.Instance.OnLoadEnd();
         }
     }
@@ -296,6 +317,7 @@ public class GameCenter_IOS : GameCenter_Abstract
         else
         {
             Debug.Log(errorString);
+            SingletonMono<GameCenter>.Instance.OnSaveEnd();
         }
     }
 
@@ -309,6 +331,7 @@ public class GameCenter_IOS : GameCenter_Abstract
         else
         {
             Debug.Log(errorString);
+            SingletonMono<GameCenter>.Instance.OnLoadEnd();
         }
     }
 }

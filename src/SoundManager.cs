@@ -8,8 +8,8 @@ public class SoundManager: MonoBehaviour
 {
     private static SoundManager mInstance = null;    
     /// <summary>
-    /// Uses a SoundManager already in the scene, or builds one with an AudioListener and two
-    /// AudioSources. The static sources are assigned only on this creation path.
+    /// Uses a SoundManager already in the scene, or builds one with an AudioListener. Either way
+    /// it gets the two AudioSources that the static sources point at.
     /// </summary>
     public static SoundManager Instance
     {
@@ -26,12 +26,12 @@ public class SoundManager: MonoBehaviour
                     mInstance = container.AddComponent(typeof(SoundManager)) as SoundManager;
                     mInstance.gameObject.AddComponent(typeof(AudioListener));
 
-                    audioSourceBGM = mInstance.gameObject.AddComponent<AudioSource>();
-                    audioSourceOneShot = mInstance.gameObject.AddComponent<AudioSource>();  
-
                     // Keeps the created object across scene loads.
                     DontDestroyOnLoad(mInstance);
                 }
+
+                audioSourceBGM = mInstance.gameObject.AddComponent<AudioSource>();
+                audioSourceOneShot = mInstance.gameObject.AddComponent<AudioSource>();  
             }
             return mInstance;
         }

@@ -102,8 +102,8 @@ public class StageManager : SingletonMono<StageManager>
     }
 
     /// <summary>
-    /// Runs every frame. While below the cap it calls InvokeRepeating again; while at or above the
-    /// cap it cancels the schedule.
+    /// Runs every frame. While below the cap it starts the one-a-second spawn unless it is already
+    /// running; while at or above the cap it cancels the schedule.
     /// </summary>
     void Update()
     {
@@ -111,7 +111,7 @@ public class StageManager : SingletonMono<StageManager>
         {
             CancelInvoke("CmdGenerateOneFood");
         }
-        else
+        else if (IsInvoking("CmdGenerateOneFood") == false)
         {
             InvokeRepeating("CmdGenerateOneFood", 0f, 1f);
         }
@@ -120,7 +120,7 @@ public class StageManager : SingletonMono<StageManager>
         {
             CancelInvoke("CmdGenerateOneMonster");
         }
-        else
+        else if (IsInvoking("CmdGenerateOneMonster") == false)
         {
             InvokeRepeating("CmdGenerateOneMonster", 0f, 1f);
         }

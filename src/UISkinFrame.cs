@@ -115,6 +115,7 @@ public class UISkinFrame : MonoBehaviour
     {
         // Refreshes the whole skin page so the previously equipped frame loses its check.
         GameManager.UserData.equipSkin = SkinData.spriteName;
+        GameManager.GameData.SaveData();
         SingletonMono<UIManager>.Instance.Lobby.SkinPage.OnEnter();
     }
 

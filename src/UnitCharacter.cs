@@ -99,6 +99,12 @@ public class UnitCharacter : BaseUnit
 	// swallow
 	public override void OnDamage(BaseUnit shooter, int targetLayer)
 	{
+		// Already dead or dying, or with that change pending: no second kill.
+		if (CurrentStateID() == StateID.Dead || CurrentStateID() == StateID.Die ||
+			FSM.NextStateID == StateID.Dead || FSM.NextStateID == StateID.Die)
+		{
+			return;
+		}
 		shooter.Discus.PullDiscus();
 
 		// The shooter gains a quarter of this unit's score, rounded down: 250 gives 62.
@@ -109,10 +115,6 @@ public class UnitCharacter : BaseUnit
 		// to push dropped food away from the shooter.
 		shooterPosition = shooter.position;
 		SetState(StateID.Dead);
-		if (CurrentStateID() == StateID.Dead || CurrentStateID() == StateID.Die)
-		{
-			return;
-		}
 	}
 
 	protected override bool Update()

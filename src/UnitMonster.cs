@@ -84,6 +84,13 @@ public class UnitMonster : BaseUnit
 	#region OnDamage
 	public override void OnDamage(BaseUnit shooter, int targetLayer)
 	{
+		// A monster already dead or dying, or with that change pending, is not killed again.
+		if (CurrentStateID() == StateID.Dead || 
+		    CurrentStateID() == StateID.Die ||
+		    FSM.NextStateID == StateID.Dead || FSM.NextStateID == StateID.Die)
+		{
+			return;	
+		}
 		shooter.Discus.PullDiscus();
 		if (shooter.TeamType == eTeamType.Monster)
 		{
@@ -101,12 +108,6 @@ public class UnitMonster : BaseUnit
 		// Saved before the state change so OnDeadEnter can push food away from the shooter.
 		shooterPosition = shooter.position;
 		SetState(StateID.Dead);
-		
-		if (CurrentStateID() == StateID.Dead || 
-		    CurrentStateID() == StateID.Die)
-		{
-			return;	
-		}
 	}
 	#endregion OnDamage
 

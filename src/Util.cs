@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Text;
 using System.Reflection;
 using System;
+using System.Globalization;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using UnityEngine;
@@ -644,14 +645,14 @@ public class Util
 
     /// <summary>
     /// Format is \"pre/post/time,value,in,out,mode/...\" with one slash field for each key; numbers
-    /// use the current culture.
+    /// use the invariant culture, so a decimal comma never splits a field.
     /// </summary>
     public static string AnimationCurveToString(AnimationCurve _curve)
     {
         string str = ((int)_curve.preWrapMode).ToString() + "/" + ((int)_curve.postWrapMode).ToString();
         foreach (var res in _curve.keys)
         {
-            str += "/" + res.time + "," + res.value + "," + res.inTangent + "," + res.outTangent + "," + res.tangentMode;
+            str += "/" + res.time.ToString(CultureInfo.InvariantCulture) + "," + res.value.ToString(CultureInfo.InvariantCulture) + "," + res.inTangent.ToString(CultureInfo.InvariantCulture) + "," + res.outTangent.ToString(CultureInfo.InvariantCulture) + "," + res.tangentMode;
         }
         return str;
     }
@@ -681,10 +682,10 @@ public class Util
                     continue;
                 }
                 Keyframe key = new Keyframe();
-                key.time = (float)Convert.ToDouble(keys[0]);
-                key.value = (float)Convert.ToDouble(keys[1]);
-                key.inTangent = (float)Convert.ToDouble(keys[2]);
-                key.outTangent = (float)Convert.ToDouble(keys[3]);
+                key.time = (float)Convert.ToDouble(keys[0], CultureInfo.InvariantCulture);
+                key.value = (float)Convert.ToDouble(keys[1], CultureInfo.InvariantCulture);
+                key.inTangent = (float)Convert.ToDouble(keys[2], CultureInfo.InvariantCulture);
+                key.outTangent = (float)Convert.ToDouble(keys[3], CultureInfo.InvariantCulture);
                 key.tangentMode = Convert.ToInt32(keys[4]);
                 curve.AddKey(key);
             }

@@ -189,6 +189,9 @@ namespace UnityEngine
             foreach (var e in invokes) if (e.owner == (object)owner && e.method == method) e.cancelled = true;
         }
 
+        internal static bool IsInvoking(MonoBehaviour owner, string method)
+            => invokes.Exists(e => e.owner == (object)owner && e.method == method && !e.cancelled);
+
         private static void RunInvokes()
         {
             foreach (var e in invokes.ToArray())

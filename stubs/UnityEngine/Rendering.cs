@@ -207,10 +207,20 @@ namespace UnityEngine
 
     public class AnimationCurve
     {
-        public Keyframe[] keys => throw new NotImplementedException();
-        public WrapMode preWrapMode { get => throw new NotImplementedException(); set => throw new NotImplementedException(); }
-        public WrapMode postWrapMode { get => throw new NotImplementedException(); set => throw new NotImplementedException(); }
-        public int AddKey(Keyframe key) => throw new NotImplementedException();
+        private readonly List<Keyframe> keyList = new List<Keyframe>();
+        public Keyframe[] keys => keyList.ToArray();
+        public WrapMode preWrapMode { get; set; }
+        public WrapMode postWrapMode { get; set; }
+
+        // Keys stay in time order; a second key at a time already held is refused with -1.
+        public int AddKey(Keyframe key)
+        {
+            if (keyList.Exists(k => k.time == key.time)) return -1;
+            int index = keyList.FindIndex(k => k.time > key.time);
+            if (index < 0) index = keyList.Count;
+            keyList.Insert(index, key);
+            return index;
+        }
     }
 }
 

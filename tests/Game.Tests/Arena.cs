@@ -43,6 +43,7 @@ public static class Arena
         Stage.MaxMonster = Stage.UnitList.Count + 1;
         Engine.Frame();
         Stage.MaxMonster = 0;
+        Stage.CancelInvoke("CmdGenerateOneMonster");
         var monster = (UnitMonster)Stage.UnitList.First(u => !before.Contains(u));
         monster.position = position;
         monster.CurScore = score;
@@ -56,6 +57,7 @@ public static class Arena
         Stage.MaxFood = Stage.FoodList.Count + 1;
         Engine.Frame();
         Stage.MaxFood = 0;
+        Stage.CancelInvoke("CmdGenerateOneFood");
         var food = Stage.FoodList.Last();
         food.transform.position = position;
         return food;

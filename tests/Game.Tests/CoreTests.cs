@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -9,7 +10,8 @@ public class RecordingUnit : BaseUnit
     public override void OnHideEnter() => Log.Add("Hide.Enter");
     public override void OnHideUpdate() => Log.Add("Hide.Update");
     public override void OnHideLeave() => Log.Add("Hide.Leave");
-    public override void OnMoveEnter() => Log.Add("Move.Enter");
+    public Method.FunctionVoid MoveEntered;
+    public override void OnMoveEnter() { Log.Add("Move.Enter"); if (MoveEntered != null) MoveEntered(); }
     public override void OnMoveLeave() => Log.Add("Move.Leave");
     public override void OnAnyStateEnter() => Log.Add("Any.Enter");
 }
@@ -30,7 +32,7 @@ public class CoreTests
     }
 
     [Fact]
-    public void StartRunsEntryHooksAndRequestTakesEffectAfterTheNextUpdate()
+    public void StartRunsEntryHooksAndRequestsTakeEffectAfterTheNextUpdateAndGoBack()
     {
         var (fsm, unit) = Machine(StateID.Stand, StateID.Hide, StateID.Move);
         fsm.Start(StateID.Hide);
@@ -45,6 +47,17 @@ public class CoreTests
         Assert.Equal(StateID.Move, fsm.CurrentStateID);
         Assert.Equal(Time.time, fsm.FindState(StateID.Hide).LeaveTime);
         Assert.Equal(Time.time, fsm.CurrentState.EnterTime);
+
+        fsm.SetPrevState();
+        fsm.Update(unit);
+        Assert.Equal(StateID.Hide, fsm.CurrentStateID);
+
+        // A request made by an Enter hook is applied on the next Update.
+        unit.MoveEntered = () => fsm.SetState(StateID.Hide);
+        fsm.SetState(StateID.Move);
+        fsm.Update(unit);
+        fsm.Update(unit);
+        Assert.Equal(StateID.Hide, fsm.CurrentStateID);
     }
 
     [Fact]
@@ -65,5 +78,30 @@ public class CoreTests
         unit2.Log.Clear();
         fsm2.Update(unit2);
         Assert.Equal(new[] { "Hide.Update" }, unit2.Log);
+    }
+
+    [Fact]
+    public void ACurveStringKeepsItsFractionsUnderADecimalComma()
+    {
+        var old = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            var curve = new AnimationCurve();
+            curve.AddKey(new Keyframe { time = 0.5f, value = 1.25f, inTangent = -0.5f, outTangent = 2, tangentMode = 1 });
+            var key = Assert.Single(Util.StringToAnimationCurve(Util.AnimationCurveToString(curve)).keys);
+            Assert.Equal((0.5f, 1.25f, -0.5f, 2f, 1), (key.time, key.value, key.inTangent, key.outTangent, key.tangentMode));
+        }
+        finally { CultureInfo.CurrentCulture = old; }
+    }
+
+    [Fact]
+    public void ASoundManagerAlreadyInTheSceneGetsTheAudioSources()
+    {
+        TestGame.Fresh();
+        var placed = new GameObject("SoundManager").AddComponent<SoundManager>();
+        Assert.Same(placed, SoundManager.Instance);
+        Assert.Same(placed.gameObject, SoundManager.audioSourceBGM.gameObject);
+        Assert.Same(placed.gameObject, SoundManager.audioSourceOneShot.gameObject);
     }
 }

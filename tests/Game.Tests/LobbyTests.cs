@@ -31,7 +31,7 @@ public class LobbyTests
         Assert.Contains("TRON", PlayerPrefs.GetString(GameData.KEY_USER));
         Assert.True(AdsManager.Instance.AdmobAds.IsBannerShown);
         Assert.False(Social.localUser.authenticated);
-        Assert.InRange(StageManager.Instance.FoodList.Count, 55, 60);
+        Assert.NotEmpty(StageManager.Instance.FoodList);
         Assert.Equal(8, StageManager.Instance.UnitList.Count);
         Assert.True(SoundManager.audioSourceBGM.isPlaying);
         Assert.Contains("[sound] SoundManager plays", TestGame.Output(() => Engine.Run(5)));

@@ -96,9 +96,10 @@ public class RoundTests
         Assert.False(food.gameObject.activeSelf);
         Assert.True(Camera.main.fieldOfView > 40);
 
+        // Below the cap one food comes each second, from the first frame.
         Arena.Stage.MaxFood = 20;
-        Engine.Run(1);
-        Assert.Equal(20, Arena.Stage.FoodList.Count);
+        Engine.Run(2.5f);
+        Assert.Equal(3, Arena.Stage.FoodList.Count);
     }
 
     [Fact]
@@ -115,9 +116,9 @@ public class RoundTests
         Assert.False(monster.gameObject.activeSelf);
         Assert.Equal(4, Arena.Stage.FoodList.Count);
         Assert.True(Arena.Stage.FoodList.All(f => f.transform.position.y > 2.5f - 0.1f));
-        Arena.Stage.MaxMonster = 2;
-        Engine.Run(1);
-        Assert.Equal(2, Arena.Stage.UnitList.Count);
+        Arena.Stage.MaxMonster = 4;
+        Engine.Run(1.5f);
+        Assert.Equal(3, Arena.Stage.UnitList.Count);
     }
 
     [Fact]
@@ -165,10 +166,13 @@ public class RoundTests
         Character.CurScore = 250;
         Character.Kill = 3;
         var monster = Arena.AddMonster(new Vector2(10, 10), 0);
+        // A second disc in the same frame finds the death pending and gives nothing.
+        Character.OnDamage(monster, monster.gameObject.layer);
         Character.OnDamage(monster, monster.gameObject.layer);
         Engine.Frame();
         Assert.False(Character.gameObject.activeSelf);
         Assert.Equal(62, monster.CurScore);
+        Assert.Equal(1, monster.Kill);
         Assert.Equal(250, GameManager.UserData.bestScore);
         Assert.Contains("\"lastScore\":250", PlayerPrefs.GetString(GameData.KEY_USER));
         var end = UIManager.Instance.End;
@@ -193,6 +197,8 @@ public class RoundTests
         int Kill(int score)
         {
             var victim = Arena.AddMonster(new Vector2(-10, -10), score);
+            // The second hit, in the same frame, finds Dead pending and counts for nothing.
+            victim.OnDamage(shooter, shooter.gameObject.layer);
             victim.OnDamage(shooter, shooter.gameObject.layer);
             Engine.Frame();
             return Arena.Stage.FoodList.Count;

@@ -48,6 +48,13 @@ public class ServiceTests
         Engine.Run(0.1f);
         Assert.Equal(1, rewards);
         Assert.Null(Ads.OnRewardVideoComplete);
+
+        // Offline: every network fails once, then the reward is dropped.
+        Ads.UnityAds.Result = Ads.AdmobAds.Result = Ads.AppLovinAds.Result = AdsManager.ResultAds.Fail;
+        printed = TestGame.Output(() => { Ads.ShowRewardVideoAds(() => rewards++); Engine.Run(0.5f); });
+        Assert.Equal(new[] { "AppLovin", "Unity Ads", "AdMob" }, Shown(printed, "rewarded video"));
+        Assert.Equal(1, rewards);
+        Assert.Null(Ads.OnRewardVideoComplete);
     }
 
     [Fact]
@@ -106,6 +113,7 @@ public class ServiceTests
         TestGame.Run("equip 2");
         Assert.Equal(UISkinFrame.eButtonState.Check, frames[1].ButtonState);
         Assert.Equal(UISkinFrame.eButtonState.Equip, frames[0].ButtonState);
+        Assert.Contains("\"equipSkin\":\"skin2\"", PlayerPrefs.GetString(GameData.KEY_USER));
 
         TestGame.Run("adskin 5");
         Engine.Frame();
@@ -197,6 +205,11 @@ public class ServiceTests
 
         GameCenter.Instance.SetLoadData("");
         Assert.Equal(700, GameManager.UserData.coin);
+        // The session ends before the write: the save fails and the buttons come back on.
+        Lobby.OptionPage.OnCloudSave();
+        PlayGamesPlatform.Instance.SignOut();
+        Engine.Run(0.2f);
+        Assert.True(Lobby.OptionPage.ImageSaveFrame.enabled);
     }
 
     [Fact]
