@@ -1,405 +1,140 @@
+using DG.Tweening;
 using UnityEngine;
-using UnityEngine.SocialPlatforms;
-using UnityEngine.SocialPlatforms.GameCenter;
-using System;
-using System.Text;
-using GooglePlayGames;
-using GooglePlayGames.BasicApi;
-using GooglePlayGames.BasicApi.SavedGame;
 
-public abstract class GameCenter_Abstract
+public class GameCenter : SingletonMono<GameCenter>
 {
-    public abstract void Initialize();
-    public abstract void LogOut();
-    public abstract void SaveToCloud(string fileName);
-    public abstract void LoadFromCloud(string fileName);
-
-
-    public void LogIn(System.Action<bool> successCallback = null)
+    public void OnStart()
     {
-        Social.localUser.Authenticate((bool success) =>
+        Debug.Log("GameCenter");
+        GameCenterController.Initialize();
+
+        // Login is attempted at start only if the player has logged in before; passing null means
+        // nothing is done with the result.
+        if(GameManager.UserData.isGameCenterLogin == true)
         {
-            if (successCallback != null)
-            {
-                successCallback(success);
-            }
-        });
+            GameCenterController.LogIn(null);
+        }
     }
 
-
-    public void Open_Leaderboard()
+    public void OnShowLoaderBoardUI()
     {
-        if (Social.localUser.authenticated)
+        if (GameCenterController.IsLogin() == false)
         {
-            Social.ShowLeaderboardUI();
-        }
-        else
-        {
-            LogIn((b) =>
+            // After a successful login the flag is saved, so OnStart logs in on its own next time.
+            // A failed login opens nothing and does not report the failure.
+            GameCenterController.LogIn(isLogin =>
             {
-                if (b)
+                if(isLogin == true)
                 {
-                    Social.ShowLeaderboardUI();
-                }
-            });
+                    GameManager.UserData.isGameCenterLogin = true;
+                    GameManager.GameData.SaveData();
 
-        }
-
-    }
-
-    public bool IsLogin()
-    {
-        return Social.localUser.authenticated;
-    }
-
-    public void Open_Achievement()
-    {
-        if (Social.localUser.authenticated)
-        {
-            Social.ShowAchievementsUI();
-        }
-        else
-        {
-            LogIn((b) =>
-            {
-                if (b)
-                {
-                    Social.ShowAchievementsUI();
+                    GameCenterController.Open_Leaderboard();
                 }
             });
         }
-    }
-    public void Post_BestScore(int score)
-    {
-        if (Social.localUser.authenticated)
+        else
         {
-            LoadBestScore((int v) =>
+            GameCenterController.Open_Leaderboard();
+        }
+    }
+
+    public void OnPostBestScore()
+    {
+        if (GameCenterController.IsLogin() == true)
+        {
+            // Posting is skipped entirely while logged out; no login is attempted for it.
+            GameCenterController.Post_BestScore(GameManager.UserData.bestScore);
+        }
+    }
+
+    public void SaveToCloud()
+    {
+        if (GameCenterController.IsLogin() == false)
+        {
+            // Same login-then-act pattern as the leaderboard. SaveToCloud and LoadFromCloud both
+            // use the same "GameData" key.
+            GameCenterController.LogIn(isLogin =>
             {
-                if (score > v)
+                if (isLogin == true)
                 {
-                    ReportScore(score);
+                    GameManager.UserData.isGameCenterLogin = true;
+                    GameManager.GameData.SaveData();
+
+                    GameCenterController.SaveToCloud("GameData");
+                }
+                else
+                {
+                    OnSaveEnd();
                 }
             });
         }
-    }
-
-    private void ReportScore(int score, System.Action successCallback = null)
-    {
-        Social.ReportScore(score, "LEADERBOARD_ID_PLACEHOLDER", (bool success) =>
-        {
-            if (success && successCallback != null)
-            {
-                successCallback();
-            }
-        });
-    }
-    public void LoadBestScore(System.Action<int> successCallback = null)
-    {
-        ILeaderboard lb = Social.CreateLeaderboard();
-        lb.id = "LEADERBOARD_ID_PLACEHOLDER";
-        lb.LoadScores(b =>
-        {
-            if (b && successCallback != null)
-            {
-                successCallback((int)lb.localUserScore.value);
-            }
-        });
-    }
-    public void LogIn_and_LoadBestScore(System.Action<int> successCallback)
-    {
-
-        if (Social.localUser.authenticated)
-        {
-            LoadBestScore(successCallback);
-        }
         else
         {
-            LogIn((b) =>
+            GameCenterController.SaveToCloud("GameData");
+        }
+    }
+
+    public void LoadFromCloud()
+    {
+        if (GameCenterController.IsLogin() == false)
+        {
+            GameCenterController.LogIn(isLogin =>
             {
-                if (b)
+                if (isLogin == true)
                 {
-                    LoadBestScore(successCallback);
+                    GameManager.UserData.isGameCenterLogin = true;
+                    GameManager.GameData.SaveData();
+
+                    GameCenterController.LoadFromCloud("GameData");
+                }
+                else
+                {
+                    OnLoadEnd();
                 }
             });
         }
-    }
-
-    public void UnlockAchievement(string id, System.Action successCallback = null)
-    {
-        if (Social.localUser.authenticated)
-        {
-            Social.ReportProgress(id, 100.0, (bool success) =>
-            {
-                if (success && successCallback != null)
-                {
-                    successCallback();
-                }
-            });
-        }
-    }
-}
-
-#if UNITY_ANDROID || !UNITY_IOS
-public class GameCenter_Android : GameCenter_Abstract
-{
-    public override void Initialize()
-    {
-        PlayGamesClientConfiguration config = new PlayGamesClientConfiguration.Builder().EnableSavedGames().Build();
-        PlayGamesPlatform.InitializeInstance(config);
-        PlayGamesPlatform.DebugLogEnabled = false;
-        PlayGamesPlatform.Activate();
-
-    }
-    public override void LogOut()
-    {
-        PlayGamesPlatform.Instance.SignOut();
-    }
-
-    public override void SaveToCloud(string filename)
-    {
-        if (Social.localUser.authenticated)
-        {
-            OpenSavedGame(filename, true);
-        }
         else
         {
-            LogIn((b) =>
-            {
-                if (b)
-                {
-                    OpenSavedGame(filename, true);
-                }
-            });
+            GameCenterController.LoadFromCloud("GameData");
         }
     }
 
-    void OpenSavedGame(string filename, bool bSave)
+    public string GetSaveData()
     {
-        Debug.Log("OpenSavedGame");
-        ISavedGameClient savedGameClient = PlayGamesPlatform.Instance.SavedGame;
-        if (bSave == true)
+        var context = GameManager.GameData.SaveToCloudJson();
+        // Returns an empty string, not null, when serialization gives nothing.
+        if(string.IsNullOrEmpty(context) == true)
         {
-            savedGameClient.OpenWithAutomaticConflictResolution(filename, DataSource.ReadCacheOrNetwork, ConflictResolutionStrategy.UseLongestPlaytime, OnSavedGameOpenedToSave);
+            Debug.Log("Not Serialize // ");
+            return string.Empty;
         }
-        else
+
+        return context;
+    }
+
+    public void SetLoadData(string context)
+    {
+        // Empty or null cloud data is ignored, so local data is kept.
+        if (string.IsNullOrEmpty(context) == true)
         {
-            savedGameClient.OpenWithAutomaticConflictResolution(filename, DataSource.ReadCacheOrNetwork, ConflictResolutionStrategy.UseLongestPlaytime, OnSavedGameOpenedToRead);
-        }
-    }
-
-    void OnSavedGameOpenedToSave(SavedGameRequestStatus status, ISavedGameMetadata game)
-    {
-        Debug.Log("OnSavedGameOpenedToSave : " + status);
-        if (status == SavedGameRequestStatus.Success)
-        {
-            byte[] data = System.Text.UTF8Encoding.UTF8.GetBytes(SingletonMono<GameCenter>.Instance.GetSaveData());
-
-            SaveGame(game, data, System.DateTime.Now.TimeOfDay);
-        }
-        else
-        {
-            // A failed open turns the cloud buttons back on, as a finished save does.
-            SingletonMono<GameCenter>.Instance.OnSaveEnd();
-        }
-    }
-
-    void SaveGame(ISavedGameMetadata game, byte[] savedData, System.TimeSpan totalPlaytime)
-    {
-        ISavedGameClient savedGameClient = PlayGamesPlatform.Instance.SavedGame;
-
-        SavedGameMetadataUpdate.Builder builder = new SavedGameMetadataUpdate.Builder();
-        builder = builder
-            .WithUpdatedPlayedTime(totalPlaytime)
-            .WithUpdatedDescription("Saved game at " + DateTime.Now);
-        
-        SavedGameMetadataUpdate updatedMetadata = builder.Build();
-
-        savedGameClient.CommitUpdate(game, updatedMetadata, savedData, OnSavedGameWritten);
-    }
-    void OnSavedGameWritten(SavedGameRequestStatus status, ISavedGameMetadata game)
-    {
-        if (status == SavedGameRequestStatus.Success)
-        {
-            Debug.Log(game.Filename + " " + game.Description);
-            SingletonMono<GameCenter>.Instance.OnSaveEnd();
-        }
-        else
-        {
-            Debug.Log("OnSavedGameWritten : " + status);
-            SingletonMono<GameCenter>.Instance.OnSaveEnd();
-        }
-    }
-
-    public override void LoadFromCloud(string filename)
-    {
-        if (Social.localUser.authenticated)
-        {
-            OpenSavedGame(filename, false);
-        }
-        else
-        {
-            LogIn((b) =>
-            {
-                if (b)
-                {
-                    OpenSavedGame(filename, false);
-                }
-            });
+            Debug.Log("Not Serialize // ");
+            return;
         }
 
+        GameManager.GameData.LoadFromCloud(context);
     }
 
-    void OnSavedGameOpenedToRead(SavedGameRequestStatus status, ISavedGameMetadata game)
+    public void OnSaveEnd()
     {
-        if (status == SavedGameRequestStatus.Success)
-        {
-            Debug.Log(game.Filename + " " + game.Description);
-            LoadGameData(game);
-        }
-        else
-        {
-            Debug.Log("OnSavedGameOpenedToRead : " + status);
-            SingletonMono<GameCenter>.Instance.OnLoadEnd();
-        }
+        // Turns the cloud button back on once the save has finished.
+        UIManager.Instance.Lobby.OptionPage.SetCloudButtonEnable(true);
     }
 
-
-    void LoadGameData(ISavedGameMetadata game)
+    public void OnLoadEnd()
     {
-        ISavedGameClient savedGameClient = PlayGamesPlatform.Instance.SavedGame;
-        savedGameClient.ReadBinaryData(game, OnSavedGameDataRead);
-    }
-
-    void OnSavedGameDataRead(SavedGameRequestStatus status, byte[] data)
-    {
-        if (status == SavedGameRequestStatus.Success)
-        {
-            // handle processing the byte array data
-            string loaded_str = System.Text.Encoding.UTF8.GetString(data);
-            Debug.Log(loaded_str);
-            SingletonMono<GameCenter>.Instance.SetLoadData(loaded_str);
-            SingletonMono<GameCenter>.Instance.OnLoadEnd();
-        }
-        else
-        {
-            // Local data is kept; the cloud buttons come back on.
-            Debug.Log("OnSavedGameDataRead : " + status);
-            SingletonMono<GameCenter>.Instance.OnLoadEnd();
-        }
-    }
-}
-#endif
-
-public class GameCenter_IOS : GameCenter_Abstract
-{
-    public override void Initialize()
-    {
-
-    }
-    public override void LogOut()
-    {
-    }
-
-
-    public override void SaveToCloud(string filename)
-    {
-    }
-
-    public override void LoadFromCloud(string filename)
-    {
-    }
-    public void OnCallbackSave(bool success, string errorString)
-    {
-        if (success)
-        {
-            SingletonMono<GameCenter>.Instance.OnSaveEnd();
-        }
-        else
-        {
-            Debug.Log(errorString);
-            SingletonMono<GameCenter>.Instance.OnSaveEnd();
-        }
-    }
-
-    public void OnCallbackLoad(string gameData, string errorString)
-    {
-        if (!string.IsNullOrEmpty(gameData))
-        {
-            SingletonMono<GameCenter>.Instance.SetLoadData(gameData);
-            SingletonMono<GameCenter>.Instance.OnLoadEnd();
-        }
-        else
-        {
-            Debug.Log(errorString);
-            SingletonMono<GameCenter>.Instance.OnLoadEnd();
-        }
-    }
-}
-
-public static class GameCenterController
-{
-    private static GameCenter_Abstract _gamecenter;
-    public static void Initialize()
-    {
-#if UNITY_IOS
-        _gamecenter = new GameCenter_IOS();
-#else
-        _gamecenter = new GameCenter_Android();
-#endif
-        _gamecenter.Initialize();
-    }
-    public static void LogIn(System.Action<bool> successCallback = null)
-    {
-        _gamecenter.LogIn(successCallback);
-    }
-
-    public static void LogOut()
-    {
-        _gamecenter.LogOut();
-    }
-
-
-    public static bool IsLogin()
-    {
-        return _gamecenter.IsLogin();
-    }
-
-    public static void Open_Leaderboard()
-    {
-        _gamecenter.Open_Leaderboard();
-    }
-
-    public static void Open_Achievement()
-    {
-        _gamecenter.Open_Achievement();
-    }
-
-    public static void Post_BestScore(int score)
-    {
-        _gamecenter.Post_BestScore(score);
-    }
-
-    public static void LoadBestScore(System.Action<int> successCallback = null)
-    {
-        _gamecenter.LoadBestScore(successCallback);
-    }
-    public static void LogIn_and_LoadBestScore(System.Action<int> successCallback = null)
-    {
-        _gamecenter.LogIn_and_LoadBestScore(successCallback);
-    }
-
-    public static void UnlockAchievement(string id, System.Action successCallback = null)
-    {
-        _gamecenter.UnlockAchievement(id, successCallback);
-    }
-
-    public static void SaveToCloud(string failName)
-    {
-        _gamecenter.SaveToCloud(failName);
-    }
-
-    public static void LoadFromCloud(string failName)
-    {
-        _gamecenter.LoadFromCloud(failName);
+        // Gold is refreshed because loading may have replaced the local data.
+        UIManager.Instance.Lobby.OnRenewalGold();
+        UIManager.Instance.Lobby.OptionPage.SetCloudButtonEnable(true);
     }
 }

@@ -42,7 +42,7 @@ namespace UnityEngine.SocialPlatforms
 
 namespace UnityEngine.SocialPlatforms.GameCenter
 {
-    // Only named by a using directive of the game's GameCenter.cs; the iOS platform is not used here.
+    // Only named by a using directive of the game's GameCenterController.cs; the iOS platform is not used here.
     public class GameCenterPlatform { }
 }
 
