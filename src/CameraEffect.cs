@@ -13,9 +13,9 @@ public class CameraEffect : MonoBehaviour
         colorEvaluate = Mathf.Repeat(colorEvaluate + Time.deltaTime * 0.1f, 1);
         
         Camera.main.backgroundColor = BackgroundGradient.Evaluate(colorEvaluate);
-        if (SingletonMono<UIManager>.Instance.Stage.Controller.IsMove())
+        if (UIManager.Instance.Stage.Controller.IsMove())
 	        transform.localRotation = ClampAngle(Quaternion.Slerp(transform.localRotation, 
-		        Quaternion.LookRotation(SingletonMono<UIManager>.Instance.Stage.Controller.Direction, Vector3.up), Time.deltaTime * .1f));
+		        Quaternion.LookRotation(UIManager.Instance.Stage.Controller.Direction, Vector3.up), Time.deltaTime * .1f));
 		else 
 			transform.localRotation = Quaternion.Slerp(transform.localRotation, Quaternion.identity, Time.deltaTime * 2f);
 		
@@ -51,6 +51,6 @@ public class CameraEffect : MonoBehaviour
     public void RenewalCameraFOV(int score)
     {
 	    // FOV follows the score times a ratio, clamped to the GameManager limits.
-	    CurFov = Mathf.Clamp(score * SingletonMono<GameManager>.Instance.CameraFOVRatio, SingletonMono<GameManager>.Instance.MinimumCameraFOV, SingletonMono<GameManager>.Instance.MaximumCameraFOV);
+	    CurFov = Mathf.Clamp(score * GameManager.Instance.CameraFOVRatio, GameManager.Instance.MinimumCameraFOV, GameManager.Instance.MaximumCameraFOV);
     }
 }

@@ -15,14 +15,14 @@ public class Controller : MonoBehaviour, IPointerDownHandler, IPointerUpHandler,
     public void OnPointerDown(PointerEventData eventData)
     {
         StartPoint = eventData.position;
-        SingletonMono<UIManager>.Instance.Stage.ShowController(StartPoint);
+        UIManager.Instance.Stage.ShowController(StartPoint);
     }
 
     public void OnPointerUp(PointerEventData eventData)
     {
         // Clearing Direction on release makes IsMove false, so the unit stops.
         Direction = Vector2.zero;
-        SingletonMono<UIManager>.Instance.Stage.HideController();
+        UIManager.Instance.Stage.HideController();
     }
 
     public void OnDrag(PointerEventData eventData)
@@ -31,7 +31,7 @@ public class Controller : MonoBehaviour, IPointerDownHandler, IPointerUpHandler,
         // Normalized, so distance from the start point does not change speed; a zero offset gives
         // zero.
         Direction = (CurrentPoint - StartPoint).normalized;
-        SingletonMono<UIManager>.Instance.Stage.MoveStickController(StartPoint, CurrentPoint - StartPoint);
+        UIManager.Instance.Stage.MoveStickController(StartPoint, CurrentPoint - StartPoint);
     }
 
     public bool IsMove()
@@ -61,13 +61,13 @@ public class Controller : MonoBehaviour, IPointerDownHandler, IPointerUpHandler,
     public void OnThrowDiscus()
     {
         // IsThrow is true when the disc is idle, in state None.
-        if(SingletonMono<StageManager>.Instance.Character.Discus.IsThrow())
+        if(StageManager.Instance.Character.Discus.IsThrow())
         {
-            SingletonMono<StageManager>.Instance.Character.SetState(StateID.Attack);
+            StageManager.Instance.Character.SetState(StateID.Attack);
         }
         else
         {
-            SingletonMono<StageManager>.Instance.Character.Discus.PullDiscus();
+            StageManager.Instance.Character.Discus.PullDiscus();
         }
     }
 

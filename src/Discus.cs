@@ -55,7 +55,7 @@ public class Discus : MonoBehaviour, IReciveCollision
 
     public void SetSkin(string skinName)
     {
-        SpriteRenderer.sprite = SingletonMono<UIManager>.Instance.SpriteAtlas.GetSprite(skinName);
+        SpriteRenderer.sprite = UIManager.Instance.SpriteAtlas.GetSprite(skinName);
     }
 
     public void SetColor(Color color)
@@ -65,7 +65,7 @@ public class Discus : MonoBehaviour, IReciveCollision
 
     public void ThrowDiscus()
     {
-        ThrowDiscus(SingletonMono<GameManager>.Instance.DiscusDistance);
+        ThrowDiscus(GameManager.Instance.DiscusDistance);
     }
 
     public void ThrowDiscus(float distance)
@@ -81,7 +81,7 @@ public class Discus : MonoBehaviour, IReciveCollision
         while (SpriteGlow.transform.localPosition.y <= distance) {
             // Lerps toward one unit past the range, so the loop ends on reaching distance instead
             // of slowing to it.
-            SpriteGlow.transform.localPosition = Vector3.Lerp(SpriteGlow.transform.localPosition, Vector3.up * (SingletonMono<GameManager>.Instance.DiscusDistance + 1f), Time.deltaTime * SingletonMono<GameManager>.Instance.DiscusSpeed);
+            SpriteGlow.transform.localPosition = Vector3.Lerp(SpriteGlow.transform.localPosition, Vector3.up * (GameManager.Instance.DiscusDistance + 1f), Time.deltaTime * GameManager.Instance.DiscusSpeed);
             yield return null;
         }
         PullDiscus();
@@ -108,7 +108,7 @@ public class Discus : MonoBehaviour, IReciveCollision
         // units of the root.
         while (Vector2.Distance(transform.position, SpriteGlow.transform.position) > 0.3f) {
             Vector2 direction = (transform.position - SpriteGlow.transform.position).normalized;
-            SpriteGlow.transform.Translate(direction * Time.deltaTime * SingletonMono<GameManager>.Instance.DiscusSpeed * 4.0f, Space.World);
+            SpriteGlow.transform.Translate(direction * Time.deltaTime * GameManager.Instance.DiscusSpeed * 4.0f, Space.World);
             yield return null;
         }
         // Reparents the sprite and applies DiscusSize, so growth made in flight shows up on
@@ -131,8 +131,8 @@ public class Discus : MonoBehaviour, IReciveCollision
     public void RenewalDiscusSize(int score)
     {
         // Size grows in step with score within the GameManager minimum and maximum.
-        DiscusSize = Vector3.one * Mathf.Clamp(score * SingletonMono<GameManager>.Instance.DiscusSizeRatio, 
-            SingletonMono<GameManager>.Instance.MinimumDiscusSize, SingletonMono<GameManager>.Instance.MaximumDiscusSize);
+        DiscusSize = Vector3.one * Mathf.Clamp(score * GameManager.Instance.DiscusSizeRatio, 
+            GameManager.Instance.MinimumDiscusSize, GameManager.Instance.MaximumDiscusSize);
         SpriteGlow.transform.localScale = DiscusSize;
     }
 

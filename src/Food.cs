@@ -15,7 +15,7 @@ public class Food : MonoBehaviour
         targetUnit = null;
 
         gameObject.layer = LayerMask.NameToLayer("Ignore Raycast");
-        SpriteRenderer.color = SingletonMono<GameManager>.Instance.ColorData.FoodColorDatas[Random.Range(0, SingletonMono<GameManager>.Instance.ColorData.FoodColorDatas.Length)];
+        SpriteRenderer.color = GameManager.Instance.ColorData.FoodColorDatas[Random.Range(0, GameManager.Instance.ColorData.FoodColorDatas.Length)];
         StopCoroutine("CorMoveFollow");
         StopCoroutine("CorMoveForce");
         gameObject.layer = LayerMask.NameToLayer("Food");
@@ -43,10 +43,10 @@ public class Food : MonoBehaviour
 
             gameObject.layer = LayerMask.NameToLayer("Ignore Raycast");
 
-            unit.CurScore += SingletonMono<GameManager>.Instance.FoodScore;
+            unit.CurScore += GameManager.Instance.FoodScore;
 
-            SingletonMono<StageManager>.Instance.FoodList.Remove(this);
-            SingletonMono<SpawnManager>.Instance.FoodPool.Despawn(gameObject);
+            StageManager.Instance.FoodList.Remove(this);
+            SpawnManager.Instance.FoodPool.Despawn(gameObject);
         }
     }
 
@@ -104,8 +104,8 @@ public class Food : MonoBehaviour
         float curTime = Time.time;
 
         Vector3 targetPosition = transform.position + forceDirection * Random.Range(1.5f, 2f);
-        targetPosition.x = Mathf.Clamp(targetPosition.x, SingletonMono<StageManager>.Instance.posMinX, SingletonMono<StageManager>.Instance.posMaxX);
-        targetPosition.y = Mathf.Clamp(targetPosition.y, SingletonMono<StageManager>.Instance.posMinY, SingletonMono<StageManager>.Instance.posMaxY);
+        targetPosition.x = Mathf.Clamp(targetPosition.x, StageManager.Instance.posMinX, StageManager.Instance.posMaxX);
+        targetPosition.y = Mathf.Clamp(targetPosition.y, StageManager.Instance.posMinY, StageManager.Instance.posMaxY);
 
         while (!Util.IsPassTime(curTime, 1f))
         {

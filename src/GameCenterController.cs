@@ -192,14 +192,14 @@ public class GameCenter_Android : GameCenter_Abstract
         Debug.Log("OnSavedGameOpenedToSave : " + status);
         if (status == SavedGameRequestStatus.Success)
         {
-            byte[] data = System.Text.UTF8Encoding.UTF8.GetBytes(SingletonMono<GameCenter>.Instance.GetSaveData());
+            byte[] data = System.Text.UTF8Encoding.UTF8.GetBytes(GameCenter.Instance.GetSaveData());
 
             SaveGame(game, data, System.DateTime.Now.TimeOfDay);
         }
         else
         {
             // A failed open turns the cloud buttons back on, as a finished save does.
-            SingletonMono<GameCenter>.Instance.OnSaveEnd();
+            GameCenter.Instance.OnSaveEnd();
         }
     }
 
@@ -221,12 +221,12 @@ public class GameCenter_Android : GameCenter_Abstract
         if (status == SavedGameRequestStatus.Success)
         {
             Debug.Log(game.Filename + " " + game.Description);
-            SingletonMono<GameCenter>.Instance.OnSaveEnd();
+            GameCenter.Instance.OnSaveEnd();
         }
         else
         {
             Debug.Log("OnSavedGameWritten : " + status);
-            SingletonMono<GameCenter>.Instance.OnSaveEnd();
+            GameCenter.Instance.OnSaveEnd();
         }
     }
 
@@ -259,7 +259,7 @@ public class GameCenter_Android : GameCenter_Abstract
         else
         {
             Debug.Log("OnSavedGameOpenedToRead : " + status);
-            SingletonMono<GameCenter>.Instance.OnLoadEnd();
+            GameCenter.Instance.OnLoadEnd();
         }
     }
 
@@ -277,14 +277,14 @@ public class GameCenter_Android : GameCenter_Abstract
             // handle processing the byte array data
             string loaded_str = System.Text.Encoding.UTF8.GetString(data);
             Debug.Log(loaded_str);
-            SingletonMono<GameCenter>.Instance.SetLoadData(loaded_str);
-            SingletonMono<GameCenter>.Instance.OnLoadEnd();
+            GameCenter.Instance.SetLoadData(loaded_str);
+            GameCenter.Instance.OnLoadEnd();
         }
         else
         {
             // Local data is kept; the cloud buttons come back on.
             Debug.Log("OnSavedGameDataRead : " + status);
-            SingletonMono<GameCenter>.Instance.OnLoadEnd();
+            GameCenter.Instance.OnLoadEnd();
         }
     }
 }
@@ -312,12 +312,12 @@ public class GameCenter_IOS : GameCenter_Abstract
     {
         if (success)
         {
-            SingletonMono<GameCenter>.Instance.OnSaveEnd();
+            GameCenter.Instance.OnSaveEnd();
         }
         else
         {
             Debug.Log(errorString);
-            SingletonMono<GameCenter>.Instance.OnSaveEnd();
+            GameCenter.Instance.OnSaveEnd();
         }
     }
 
@@ -325,13 +325,13 @@ public class GameCenter_IOS : GameCenter_Abstract
     {
         if (!string.IsNullOrEmpty(gameData))
         {
-            SingletonMono<GameCenter>.Instance.SetLoadData(gameData);
-            SingletonMono<GameCenter>.Instance.OnLoadEnd();
+            GameCenter.Instance.SetLoadData(gameData);
+            GameCenter.Instance.OnLoadEnd();
         }
         else
         {
             Debug.Log(errorString);
-            SingletonMono<GameCenter>.Instance.OnLoadEnd();
+            GameCenter.Instance.OnLoadEnd();
         }
     }
 }

@@ -172,23 +172,23 @@ public class Purchaser : MonoBehaviour ,IStoreListener
         if (String.Equals(args.purchasedProduct.definition.id, kProductIDNonConsumable1, StringComparison.Ordinal))
         {
             Debug.Log(string.Format("ProcessPurchase: PASS. Product: '{0}'", args.purchasedProduct.definition.id));
-            SingletonMono<IAPManager>.Instance.OnPassNonConsumable1();
+            IAPManager.Instance.OnPassNonConsumable1();
             // The non-consumable item has been successfully purchased, grant this item to the player.
         }
         else if (String.Equals(args.purchasedProduct.definition.id, kProductIDConsumable1, StringComparison.Ordinal))
         {
             Debug.Log(string.Format("ProcessPurchase: PASS. Product: '{0}'", args.purchasedProduct.definition.id));
-            SingletonMono<IAPManager>.Instance.OnPassConsumable1();
+            IAPManager.Instance.OnPassConsumable1();
         }
         else if (String.Equals(args.purchasedProduct.definition.id, kProductIDConsumable2, StringComparison.Ordinal))
         {
             Debug.Log(string.Format("ProcessPurchase: PASS. Product: '{0}'", args.purchasedProduct.definition.id));
-            SingletonMono<IAPManager>.Instance.OnPassConsumable2();
+            IAPManager.Instance.OnPassConsumable2();
         }
         else if (String.Equals(args.purchasedProduct.definition.id, kProductIDConsumable3, StringComparison.Ordinal))
         {
             Debug.Log(string.Format("ProcessPurchase: PASS. Product: '{0}'", args.purchasedProduct.definition.id));
-            SingletonMono<IAPManager>.Instance.OnPassConsumable3();
+            IAPManager.Instance.OnPassConsumable3();
         }
         else
         {

@@ -24,7 +24,7 @@ public class UIEnd : MonoBehaviour
 
     public void OnDoubleCoinAdsClick()
     {
-        SingletonMono<AdsManager>.Instance.ShowRewardVideoAds(SingletonMono<GameManager>.Instance.OnCallbackRewardedDoubleCoin, 0);
+        AdsManager.Instance.ShowRewardVideoAds(GameManager.Instance.OnCallbackRewardedDoubleCoin, 0);
     }
 
     public void OnCloseClick()
@@ -32,6 +32,6 @@ public class UIEnd : MonoBehaviour
         // The tally is only added on close, and it must match the total shown in OnEnter.
         GameManager.UserData.coin += (GameManager.UserData.lastKill * 10) + GameManager.UserData.lastScore;
         GameManager.GameData.SaveData();
-        SingletonMono<GameManager>.Instance.OnLobby();
+        GameManager.Instance.OnLobby();
     }
 }

@@ -15,13 +15,13 @@ public class UIGoldFrame : MonoBehaviour
     public void OnEnter(GameDataEditor.GDEShopData shopData)
     {
         ShopData = shopData;
-        ImageSprite.sprite = SingletonMono<UIManager>.Instance.SpriteAtlas.GetSprite(shopData.spriteName);
+        ImageSprite.sprite = UIManager.Instance.SpriteAtlas.GetSprite(shopData.spriteName);
         TextRewardCoin.text = shopData.rewardCoin.ToString();
 
         // With no localized price from the store, the price text keeps whatever it showed before.
-        if (!string.IsNullOrEmpty(SingletonMono<IAPManager>.Instance.purchaser.GetProductsLocalizedPriceName(shopData.productName)))
+        if (!string.IsNullOrEmpty(IAPManager.Instance.purchaser.GetProductsLocalizedPriceName(shopData.productName)))
         {
-            TextPrice.text = SingletonMono<IAPManager>.Instance.purchaser.GetProductsLocalizedPriceName(shopData.productName);
+            TextPrice.text = IAPManager.Instance.purchaser.GetProductsLocalizedPriceName(shopData.productName);
         }
     }
 
@@ -32,6 +32,6 @@ public class UIGoldFrame : MonoBehaviour
     {
         GameManager.UserData.coin += ShopData.rewardCoin;
         GameManager.GameData.SaveData();
-        SingletonMono<UIManager>.Instance.Lobby.OnRenewalGold();
+        UIManager.Instance.Lobby.OnRenewalGold();
     }
 }

@@ -49,7 +49,7 @@ public class UILobbyOptionPage : UILobbyPage
 
     public void OnCloudSave()
     {
-        SingletonMono<GameCenter>.Instance.SaveToCloud();
+        GameCenter.Instance.SaveToCloud();
         // Buttons stay disabled until the page is entered again, so the request is sent only once
         // per visit.
         SetCloudButtonEnable(false);
@@ -57,7 +57,7 @@ public class UILobbyOptionPage : UILobbyPage
 
     public void OnCloudLoad()
     {
-        SingletonMono<GameCenter>.Instance.LoadFromCloud();
+        GameCenter.Instance.LoadFromCloud();
         SetCloudButtonEnable(false);
     }
 

@@ -25,14 +25,14 @@ public class UILobbyTitlePage : UILobbyPage
 
     public void OnStartClick()
     {
-        SingletonMono<GameManager>.Instance.OnStage();
+        GameManager.Instance.OnStage();
     }
 
     public void OnAdsClick()
     {
         // Hands OnCallbackRewardedBigStart to the ad manager as the reward handler, with 2 passed
         // through.
-        SingletonMono<AdsManager>.Instance.ShowRewardVideoAds(SingletonMono<GameManager>.Instance.OnCallbackRewardedBigStart, 2);
+        AdsManager.Instance.ShowRewardVideoAds(GameManager.Instance.OnCallbackRewardedBigStart, 2);
     }
 
     /// <summary>

@@ -49,7 +49,7 @@ public class UISkinFrame : MonoBehaviour
             return string.Equals(x, keyName);
         });
 
-        ImageSkin.sprite = SingletonMono<UIManager>.Instance.SpriteAtlas.GetSprite(skinData.spriteName);
+        ImageSkin.sprite = UIManager.Instance.SpriteAtlas.GetSprite(skinData.spriteName);
 
         TextPrice.text = skinData.price.ToString();
 
@@ -85,7 +85,7 @@ public class UISkinFrame : MonoBehaviour
 
     public void OnAdsClick()
     {
-        SingletonMono<AdsManager>.Instance.ShowRewardVideoAds(OnCallBackAds, 0);
+        AdsManager.Instance.ShowRewardVideoAds(OnCallBackAds, 0);
     }
 
     void OnCallBackAds()
@@ -103,11 +103,11 @@ public class UISkinFrame : MonoBehaviour
             // Coins are deducted before BuyProcess so its save includes the new balance.
             GameManager.UserData.coin -= SkinData.price;
             BuyProcess();
-            SingletonMono<UIManager>.Instance.Lobby.OnRenewalGold();
+            UIManager.Instance.Lobby.OnRenewalGold();
         }
         else
         {
-            SingletonMono<UIManager>.Instance.Lobby.OnGoldClick();
+            UIManager.Instance.Lobby.OnGoldClick();
         }
     }
 
@@ -116,7 +116,7 @@ public class UISkinFrame : MonoBehaviour
         // Refreshes the whole skin page so the previously equipped frame loses its check.
         GameManager.UserData.equipSkin = SkinData.spriteName;
         GameManager.GameData.SaveData();
-        SingletonMono<UIManager>.Instance.Lobby.SkinPage.OnEnter();
+        UIManager.Instance.Lobby.SkinPage.OnEnter();
     }
 
     void BuyProcess()

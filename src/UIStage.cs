@@ -57,6 +57,6 @@ public class UIStage : MonoBehaviour
 
     public void SetDiscusSprite(string spriteName)
     {
-        ImageDiscus.sprite = SingletonMono<UIManager>.Instance.SpriteAtlas.GetSprite(spriteName);
+        ImageDiscus.sprite = UIManager.Instance.SpriteAtlas.GetSprite(spriteName);
     }
 }

@@ -86,7 +86,7 @@ public class UnitFood : BaseUnit
 			// is already coming to it.
 			unit.TargetTransform = null;
 		} else if (targetlayer == LayerMask.NameToLayer("Unit") || targetlayer == LayerMask.NameToLayer("UnitHide")){
-			unit.CurScore += SingletonMono<GameManager>.Instance.FoodScore;
+			unit.CurScore += GameManager.Instance.FoodScore;
 			SetState(StateID.Dead);
 		}
 	}
@@ -184,7 +184,7 @@ public class UnitFood : BaseUnit
 		this.gameObject.layer = LayerMask.NameToLayer("Ignore Raycast");
 		// Despawning here means the pooled object must pass through OnEnter again before it is
 		// reused.
-		SingletonMono<SpawnManager>.Instance.FoodPool.Despawn(cachedGameObject);
+		SpawnManager.Instance.FoodPool.Despawn(cachedGameObject);
 	}
 	public override void OnDeadUpdate()
 	{

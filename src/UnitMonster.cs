@@ -207,7 +207,7 @@ public class UnitMonster : BaseUnit
 		{
 			this.SetState(StateID.Escape);
 		}
-		else if (distance < SingletonMono<GameManager>.Instance.DiscusDistance + this.targetUnit.Discus.DiscusSize.x &&
+		else if (distance < GameManager.Instance.DiscusDistance + this.targetUnit.Discus.DiscusSize.x &&
 		         this.Discus.State == DiscusState.None)
 		{
 			this.SetState(StateID.Attack);
@@ -232,19 +232,19 @@ public class UnitMonster : BaseUnit
 		switch (this.DifficultyType)
 		{
 			case eDifficulty.Easy:
-				this.attackAngle += Random.Range(-SingletonMono<GameManager>.Instance.AngleDiffEasy, SingletonMono<GameManager>.Instance.AngleDiffEasy);
-				this.attackDelayMin = SingletonMono<GameManager>.Instance.AttackDelayMinEasy;
-				this.attackDelayMax = SingletonMono<GameManager>.Instance.AttackDelayMaxEasy;
+				this.attackAngle += Random.Range(-GameManager.Instance.AngleDiffEasy, GameManager.Instance.AngleDiffEasy);
+				this.attackDelayMin = GameManager.Instance.AttackDelayMinEasy;
+				this.attackDelayMax = GameManager.Instance.AttackDelayMaxEasy;
 				break;
 			case eDifficulty.Normal:
-				this.attackAngle += Random.Range(-SingletonMono<GameManager>.Instance.AngleDiffNormal, SingletonMono<GameManager>.Instance.AngleDiffNormal);
-				this.attackDelayMin = SingletonMono<GameManager>.Instance.AttackDelayMinNormal;
-				this.attackDelayMax = SingletonMono<GameManager>.Instance.AttackDelayMaxNormal;
+				this.attackAngle += Random.Range(-GameManager.Instance.AngleDiffNormal, GameManager.Instance.AngleDiffNormal);
+				this.attackDelayMin = GameManager.Instance.AttackDelayMinNormal;
+				this.attackDelayMax = GameManager.Instance.AttackDelayMaxNormal;
 				break;
 			case eDifficulty.Hard:
-				this.attackAngle += Random.Range(-SingletonMono<GameManager>.Instance.AngleDiffHard, SingletonMono<GameManager>.Instance.AngleDiffHard);
-				this.attackDelayMin = SingletonMono<GameManager>.Instance.AttackDelayMinHard;
-				this.attackDelayMax = SingletonMono<GameManager>.Instance.AttackDelayMaxHard;
+				this.attackAngle += Random.Range(-GameManager.Instance.AngleDiffHard, GameManager.Instance.AngleDiffHard);
+				this.attackDelayMin = GameManager.Instance.AttackDelayMinHard;
+				this.attackDelayMax = GameManager.Instance.AttackDelayMaxHard;
 				// On Hard the rotation runs once on entry through the velocity overload.
 				this.Rotate(true);
 				break;
@@ -262,15 +262,15 @@ public class UnitMonster : BaseUnit
 		}
 
 		if (this.Discus.State == DiscusState.None) 
-			this.Discus.ThrowDiscus(Random.Range(2.2f, SingletonMono<GameManager>.Instance.DiscusDistance));
+			this.Discus.ThrowDiscus(Random.Range(2.2f, GameManager.Instance.DiscusDistance));
 
 		if (this.Discus.State == DiscusState.Throwing)
 		{
 			// If no other unit lies along the throw path, the discus is pulled back at once.
 			RaycastHit2D[] hits = Physics2D.CircleCastAll(this.Discus.transform.position, 
-				this.Discus.DiscusSize.x * 2 + SingletonMono<GameManager>.Instance.MaximumDiscusSize, 
+				this.Discus.DiscusSize.x * 2 + GameManager.Instance.MaximumDiscusSize, 
 				this.velocity.normalized, 
-				SingletonMono<GameManager>.Instance.DiscusDistance + this.Discus.DiscusSize.x, LayerMask.GetMask("Unit"));
+				GameManager.Instance.DiscusDistance + this.Discus.DiscusSize.x, LayerMask.GetMask("Unit"));
 
 			Transform unitTrans = null;
 			for (int i = 0; i < hits.Length; i++)
@@ -308,8 +308,8 @@ public class UnitMonster : BaseUnit
 		this.trail.minVertexDistance = 0;
 		trail.time = 0;
 		
-		SingletonMono<StageManager>.Instance.UnitList.Remove(this);
-		SingletonMono<SpawnManager>.Instance.MonsterPool.Despawn(cachedGameObject);
+		StageManager.Instance.UnitList.Remove(this);
+		SpawnManager.Instance.MonsterPool.Despawn(cachedGameObject);
 		
 		// One food per 100 points, capped at 20; below 100 points, 1 or 2 food are spawned
 		// instead. 750 points gives 7.
@@ -318,7 +318,7 @@ public class UnitMonster : BaseUnit
 		// Food spreads away from the shooter; if the shooter stood on this spot the direction is
 		// zero and the food stays idle.
 		Vector2 direction = (position - shooterPosition).normalized;
-		SingletonMono<StageManager>.Instance.CmdGenerateForceFood(position, direction, foodCount);
+		StageManager.Instance.CmdGenerateForceFood(position, direction, foodCount);
 	}
 	public override void OnDeadUpdate()
 	{
@@ -348,7 +348,7 @@ public class UnitMonster : BaseUnit
 		{
 			// A zero-length cast with radius 10 acts as an overlap test around the monster.
 			RaycastHit2D[] targets = Physics2D.CircleCastAll(transform.position, 10, Vector2.zero, 0, LayerMask.GetMask(targetLayerNames));
-			this.TargetTransform = SingletonMono<StageManager>.Instance.GetNearestUnit(this, targets);
+			this.TargetTransform = StageManager.Instance.GetNearestUnit(this, targets);
 		}
 
 		if(this.TargetTransform == null) return;
@@ -399,8 +399,8 @@ public class UnitMonster : BaseUnit
 		// stage bounds.
 		this.velocity = direction * Time.deltaTime * currentSpeed;
 		Vector3 newPos = this.transform.position + this.velocity;
-		newPos.x = Mathf.Clamp(newPos.x, SingletonMono<StageManager>.Instance.posMinX, SingletonMono<StageManager>.Instance.posMaxX);
-		newPos.y = Mathf.Clamp(newPos.y, SingletonMono<StageManager>.Instance.posMinY, SingletonMono<StageManager>.Instance.posMaxY);
+		newPos.x = Mathf.Clamp(newPos.x, StageManager.Instance.posMinX, StageManager.Instance.posMaxX);
+		newPos.y = Mathf.Clamp(newPos.y, StageManager.Instance.posMinY, StageManager.Instance.posMaxY);
 		this.transform.position = newPos;
 		
 		this.Rotate(direction);
