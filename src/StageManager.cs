@@ -268,9 +268,8 @@ public class StageManager : SingletonMono<StageManager>
 
         for (int i = 0; i < unitList.Count; i++)
         {
-            // Compared as UnityEngine.Object so T needs no equality of its own; only the query
-            // unit itself is skipped.
-            if ((Object)unitList[i] == (Object)unit)
+            // Only the query unit itself is skipped.
+            if (unitList[i] == unit)
                 continue;
 
             float currDistance = Vector3.Distance(unitList[i].transform.position, unit.transform.position);

@@ -236,9 +236,8 @@ public class Util
     public static T FindComponent<T>(GameObject go, bool add = true) where T : Component
     {
         var instance = go.GetComponent<T>();
-        // The cast makes the comparison use Unity's overloaded null check, which also treats
-        // destroyed components as null.
-        if ((Component)instance== null && add)
+        // Unity's null check also treats destroyed components as null.
+        if (instance == null && add)
         {
             instance = go.AddComponent<T>();
         }
@@ -410,7 +409,7 @@ public class Util
 
     public static Transform Clone(Transform prefab, Vector3 pos, Quaternion rot)
     {
-        GameObject clone = GameObject.Instantiate(prefab.gameObject, pos, rot) as GameObject;
+        GameObject clone = GameObject.Instantiate(prefab.gameObject, pos, rot);
         if (clone == null)
         {
             Debug.LogError("Object.Instantiate() is failed !!");
@@ -427,7 +426,7 @@ public class Util
     public static GameObject Clone(GameObject prefab)
     {
         if (prefab == null) return null;
-        GameObject clone = GameObject.Instantiate(prefab, Vector3.zero, Quaternion.identity) as GameObject;
+        GameObject clone = GameObject.Instantiate(prefab, Vector3.zero, Quaternion.identity);
 
         if (clone == null)
         {
@@ -442,7 +441,7 @@ public class Util
     public static T Clone<T>(T t)
         where T : MonoBehaviour
     {
-        T clone = GameObject.Instantiate(t) as T;
+        T clone = GameObject.Instantiate(t);
         if (clone == null)
         {
             Debug.LogError("Object.Instantiate() is failed !!");
