@@ -60,8 +60,8 @@ public class Controller : MonoBehaviour, IPointerDownHandler, IPointerUpHandler,
     /// </summary>
     public void OnThrowDiscus()
     {
-        // IsThrow is true when the disc is idle, in state None.
-        if(StageManager.Instance.Character.Discus.IsThrow())
+        // CanThrow is true when the disc is idle, in state None.
+        if(StageManager.Instance.Character.Discus.CanThrow())
         {
             StageManager.Instance.Character.SetState(StateID.Attack);
         }

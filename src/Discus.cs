@@ -123,7 +123,7 @@ public class Discus : MonoBehaviour, IReciveCollision
         Util.TransformIdentityLocal(transform, SpriteGlow.transform, Vector3.zero, Quaternion.identity, DiscusSize);
     }
 
-    public bool IsThrow()
+    public bool CanThrow()
     {
         return State == DiscusState.None;
     }

@@ -393,13 +393,13 @@ public static class GameCenterController
         _gamecenter.UnlockAchievement(id, successCallback);
     }
 
-    public static void SaveToCloud(string failName)
+    public static void SaveToCloud(string fileName)
     {
-        _gamecenter.SaveToCloud(failName);
+        _gamecenter.SaveToCloud(fileName);
     }
 
-    public static void LoadFromCloud(string failName)
+    public static void LoadFromCloud(string fileName)
     {
-        _gamecenter.LoadFromCloud(failName);
+        _gamecenter.LoadFromCloud(fileName);
     }
 }

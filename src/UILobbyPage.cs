@@ -5,7 +5,7 @@ public abstract class UILobbyPage : MonoBehaviour
 {
     public virtual void OnEnter() { }
 
-    public virtual void SetPosition(Vector2 positino) { transform.localPosition = positino; }
+    public virtual void SetPosition(Vector2 position) { transform.localPosition = position; }
 
     /// <summary>
     /// Pages rest at the local origin; hidden pages sit 1280 units below it.

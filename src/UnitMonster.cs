@@ -411,10 +411,10 @@ public class UnitMonster : BaseUnit
 		Rotate(velocity.normalized);
 	}
 
-	public void Rotate(Vector2 distance, bool isForce = false)
+	public void Rotate(Vector2 direction, bool isForce = false)
 	{
-		float angle = Vector3.Angle(distance, Vector3.up);
-		if (Vector3.Cross(distance, Vector3.up).z > 0)
+		float angle = Vector3.Angle(direction, Vector3.up);
+		if (Vector3.Cross(direction, Vector3.up).z > 0)
 			angle = 360 - angle;
 
 		// isForce skips the smoothing but does not apply the new angle, so the last stored angle
