@@ -30,9 +30,9 @@ public class UILobbyTitlePage : UILobbyPage
 
     public void OnAdsClick()
     {
-        // Hands OnCallbackRewardedBigStart to the ad manager as the reward handler, with 2 passed
-        // through.
-        AdsManager.Instance.ShowRewardVideoAds(GameManager.Instance.OnCallbackRewardedBigStart, 2);
+        // Hands OnCallbackRewardedBigStart to the ad manager as the reward handler, with AdMob
+        // masked out.
+        AdsManager.Instance.ShowRewardVideoAds(GameManager.Instance.OnCallbackRewardedBigStart, (int)AdsManager.AdsType.Admob);
     }
 
     /// <summary>
